@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Uses the Joystick base class unchanged, so the base stays where it was placed.
+/// </summary>
+public class FixedJoystick : Joystick
+{
+}

@@ -1,0 +1,64 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Pool of ore pickup objects; ores is indexed by id minus one.
+/// </summary>
+public class OreData : MonoBehaviour
+{
+    public static OreData Instance;
+    private Queue<GameObject> orePool = new Queue<GameObject>();
+    public List<Sprite> sprites = new List<Sprite>();
+    public List<GoodsItemAssets> ores;
+    public OreController OrePrefab;
+    private void Awake() {
+        Instance = this;
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+    public GameObject GetSpriteById(int Id){
+        int groupIndex = Id - 1;
+        // Ids of 0 or below give null, but an id above ores.Count throws.
+        GoodsItemAssets item = groupIndex >= 0 ? ores[groupIndex] : null;
+        // Uses Unity's object null check, so a destroyed asset counts as missing.
+        if(item == false){
+            return null;
+        }
+        GameObject gameObject;
+        if(orePool.Count > 0){
+            gameObject = orePool.Dequeue();
+        }else{
+            gameObject = GameObject.Instantiate(OrePrefab.gameObject);
+
+        }
+        // Pooled objects wait off-screen at (99,99), so callers must position the returned object.
+        gameObject.transform.position =  new Vector3(0, 0);
+        OreController ore =  gameObject.GetComponent<OreController>();
+        ore.item = item;
+        ore.SetSprite(item.sprite);
+        ore.Life = item.life;
+        return gameObject;
+    }
+    public void Remove(GameObject gameObject){
+        // Parks the object off-screen instead of disabling it; the Contains check stops double
+        // release from handing one object out twice.
+        gameObject.transform.position =  new Vector3(99, 99);
+        if(orePool.Contains(gameObject)){
+            return;
+        }
+        lock (orePool)
+        {
+            orePool.Enqueue(gameObject);
+        }
+    }
+}
