@@ -135,8 +135,7 @@ public class ChuanSongUiItem : MonoBehaviour
     }
 
     /// <summary>
-    /// A Used slot instantiates a new door each time this runs, without destroying one already held
-    /// in door.
+    /// A Used slot gets a door once; a slot that is no longer used loses its door.
     /// </summary>
     public void UpdateDoor()
     {
@@ -144,7 +143,7 @@ public class ChuanSongUiItem : MonoBehaviour
         {
             Destroy(door);
         }
-        else if (data.status == Status.Used)
+        else if (data.status == Status.Used && door == null)
         {
             door = Instantiate(doorPrb, space, Quaternion.identity);
         }

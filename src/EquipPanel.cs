@@ -87,9 +87,8 @@ public class EquipPanel : MonoBehaviour
     public List<string> GetCarCompInfoStr(CarCompAssets carCompAssets)
     {
         List<string> strs = new List<string>();
-        // This uses 1 + level / 4, which differs from the PlayerData formula. For example, level 4
-        // shows x2 here, but PlayerData gives x1.
-        int level = PlayerController.Instance.data.GetCarCompByName(carCompAssets.carName).level;
+        // level counts from 0 here, so 1 + level / 4 is PlayerData's 1 + (level - 1) / 4.
+        int level = PlayerController.Instance.data.GetCarCompByName(carCompAssets.carName).level - 1;
         if (carCompAssets.flyForce > 0)
         {
             strs.Add("飞行+" + carCompAssets.flyForce * (1 + level / 4));

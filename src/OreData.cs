@@ -41,8 +41,8 @@ public class OreData : MonoBehaviour
             gameObject = GameObject.Instantiate(OrePrefab.gameObject);
 
         }
-        // Pooled objects wait off-screen at (99,99), so callers must position the returned object.
-        gameObject.transform.position =  new Vector3(0, 0);
+        // Handed out off-screen at (99,99), where pooled objects wait; callers position it.
+        gameObject.transform.position =  new Vector3(99, 99);
         OreController ore =  gameObject.GetComponent<OreController>();
         ore.item = item;
         ore.SetSprite(item.sprite);

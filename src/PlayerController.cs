@@ -246,11 +246,10 @@ public class PlayerController : MonoBehaviour
     }
     //消耗能源
     private void UpdateOli(){
-        // Fuel drains while moving, digging or flying. It is added here, so decOli plus the part
-        // bonus must come out negative to drain, and the 0.1 floor can only add fuel.
+        // Fuel drains while moving, digging or flying, at least 0.1 a second.
         if(rBody.velocity.x != 0 || IsWork || IsFly){
             double val = Mathf.Max((float)(decOli + data.GetDecOli()),0.1f);
-            data.oli += val * Time.deltaTime;
+            data.oli -= val * Time.deltaTime;
             if(data.oli < 0){
                 // Running out turns the shortfall into damage: -0.3 fuel costs 3 life.
                 SetLife((float)data.oli * 10);

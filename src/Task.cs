@@ -49,16 +49,15 @@ public class Task : ScriptableObject
         return false;
     }
     /// <summary>
-    /// Returns [goal, progress] for Get but [progress, goal] for Deep. Kill and missing ore give
-    /// [0, 0] or [count, 0].
+    /// Returns [goal, progress] for Deep and Get. Kill gives [0, 0] and missing ore [count, 0].
     /// </summary>
     public int[] GetRate()
     {
         int[] rate = new int[2];
         if (taskType == TaskType.Deep)
         {
-            rate[0] = PlayerController.Instance.data.maxDeep;
-            rate[1] = number[0];
+            rate[0] = number[0];
+            rate[1] = PlayerController.Instance.data.maxDeep;
             return rate;
         }
        else if (taskType == TaskType.Get)

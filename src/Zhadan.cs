@@ -78,9 +78,8 @@ public class Zhadan : MonoBehaviour
         if (tileItem)
         {
             tileItem.itemAssets.life -= atk;
-            // The tile is removed only when life drops below 0. A hit that leaves exactly 0 keeps
-            // the tile in place.
-            if (tileItem.itemAssets.life < 0)
+            // At 0 or below the tile is broken and removed.
+            if (tileItem.itemAssets.life <= 0)
             {
                 tileItem.itemAssets.life = 0;
                 MapManger.Instance.SetTile(vector3Int, null);
