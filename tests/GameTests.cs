@@ -1,0 +1,273 @@
+// Jobs 4-13, 24 and 28-30: the cart, the map, the status bar, ads, the menu, camera, joysticks.
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class GameTests
+{
+    [Fact]
+    public void StartBuildsTheCartFadesInAndDropsIt()
+    {
+        var play = new Play();
+        play.Do("click NewGame", "wait 2.5");
+        Assert.NotNull(play.Show("ChatText"));
+        Assert.Equal(RigidbodyType2D.Kinematic, play.Player.rBody.bodyType);
+        Assert.Equal("HeadPart", play.Player.Head.transform.GetChild(0).gameObject.name);
+        Assert.Equal(5, play.Data.PlayerCarComp.Count);
+        play.Do("wait 4");
+        Assert.Equal(RigidbodyType2D.Dynamic, play.Player.rBody.bodyType);
+        Assert.InRange(play.Player.transform.position.y, 0.34f, 0.36f);
+    }
+
+    [Fact]
+    public void LeavingSavesThePlayerTheMapAndTheBases()
+    {
+        var first = Play.NewGame();
+        first.Do("stick 1 0", "wait 0.5", "stick 0 0", "wait 0.2");
+        var x = first.Player.transform.position.x;
+        first.Do("quit");
+        Assert.Contains("\"space\":\"(", File.ReadAllText(first.SaveFile("Player_data")));
+        Assert.True(File.Exists(first.SaveFile("Maps_mapto1")));
+        Assert.True(File.Exists(first.SaveFile("Map_Builds")));
+        var play = new Play(first.folder);
+        play.Do("click Continue", "wait 3");
+        Assert.InRange(play.Player.transform.position.x, x - 0.06f, x + 0.06f);
+    }
+
+    [Fact]
+    public void MapGroupsLoadAroundTheCartAndComeBackAsLeft()
+    {
+        var play = Play.NewGame();
+        var ground = MapManger.Instance.tilemap;
+        Assert.NotNull(ground.GetTile(new Vector3Int(10, -10, 0)));
+        play.Put(5.5f, 0.35f);
+        play.Do("stick 0 -1", "down Dig", "wait 0.3", "up Dig", "stick 0 0");
+        Assert.Null(ground.GetTile(new Vector3Int(5, -1, 0)));
+        play.Player.rBody.bodyType = RigidbodyType2D.Kinematic;
+        play.Put(20, -35.5f);
+        play.Do("wait 1");
+        Assert.Equal(new[] { 3, 4, 5 }, new System.Collections.Generic.List<int>(MapManger.Instance.LoadedMapItemAssets.Keys).ToArray());
+        Assert.True(File.Exists(play.SaveFile("Maps_mapto1")));
+        Assert.Null(ground.GetTile(new Vector3Int(10, -1, 0)));
+        Assert.NotNull(ground.GetTile(new Vector3Int(10, -45, 0)));
+        play.Put(20, 1);
+        play.Do("wait 1");
+        Assert.NotNull(ground.GetTile(new Vector3Int(10, -1, 0)));
+        Assert.Null(ground.GetTile(new Vector3Int(5, -1, 0)));
+    }
+
+    [Fact]
+    public void TheStickDrivesAndTurnsTheCartBurningFuelInsideTheWorld()
+    {
+        var play = Play.NewGame();
+        var fuel = play.Data.oli;
+        play.Do("stick 1 0", "wait 1");
+        Assert.InRange(play.Player.transform.position.x, 25.5f, 26.5f);
+        Assert.True(play.Data.oli < fuel);
+        play.Do("stick -1 0", "wait 0.1", "stick 0 0");
+        Assert.Equal(-1, play.Player.transform.localScale.x);
+        play.Put(39, 0.35f);
+        play.Do("stick 1 0", "wait 1", "stick 0 0");
+        Assert.InRange(play.Player.transform.position.x, 39.3f, 39.62f);
+    }
+
+    [Fact]
+    public void AnEmptyTankCostsLife()
+    {
+        var play = Play.NewGame();
+        play.Data.oli = 0;
+        play.Do("stick 1 0", "wait 0.5", "stick 0 0");
+        Assert.True(play.Data.life < 240);
+        Assert.Equal(0, play.Data.oli);
+    }
+
+    [Fact]
+    public void HoldingFlyLiftsTheCart()
+    {
+        var play = Play.NewGame();
+        play.Do("down Fly", "wait 2");
+        Assert.True(play.Player.transform.position.y > 2);
+        play.Do("up Fly", "wait 3");
+        Assert.InRange(play.Player.transform.position.y, 0.34f, 0.36f);
+    }
+
+    [Fact]
+    public void LandingFastCostsLife()
+    {
+        var play = Play.NewGame();
+        Assert.Equal(240, play.Data.life);
+        play.Put(20, 3);
+        play.Player.rBody.velocity = new Vector2(0, -20);
+        play.Do("wait 0.5");
+        Assert.True(play.Data.life <= 190);
+    }
+
+    [Fact]
+    public void DiggingTakesTilesAndKeepsTheDeepest()
+    {
+        var play = Play.NewGame();
+        play.Put(10.5f, 0.35f);
+        play.Do("stick 0 -1", "down Dig", "wait 2", "up Dig", "stick 0 0");
+        Assert.Null(MapManger.Instance.tilemap.GetTile(new Vector3Int(10, -1, 0)));
+        Assert.True(play.Data.maxDeep < 0);
+        play.Player.rBody.bodyType = RigidbodyType2D.Kinematic;
+        play.Put(20, 1);
+        play.Do("wait 0.1");
+        Assert.True(play.Data.maxDeep < 0);
+    }
+
+    [Fact]
+    public void DrivingIntoOrePicksItUpUntilTheHoldIsFull()
+    {
+        var play = Play.NewGame();
+        var ore = OreData.Instance.GetSpriteById(1);
+        ore.transform.position = new Vector3(22, 0.5f);
+        play.Do("stick 1 0", "wait 0.5", "stick 0 0");
+        Assert.Equal(1, play.Data.GetOreById(1).num);
+        Assert.Equal("+1", play.Show("Amount"));
+        play.Data.GetOreById(1).num = 20;
+        ore = OreData.Instance.GetSpriteById(2);
+        ore.transform.position = new Vector3(play.Player.transform.position.x, 0.5f);
+        play.Do("wait 0.1");
+        Assert.Equal("背包已满！", play.Show("TipText"));
+        Assert.Null(play.Data.GetOreById(2));
+        Assert.Equal(new Vector3(99, 99), ore.transform.position);
+    }
+
+    [Fact]
+    public void TheStatusBarShowsThePlayer()
+    {
+        var play = Play.NewGame();
+        play.Put(30, 0.35f);
+        play.Do("wait 0.1");
+        play.Data.coin = 12;
+        play.Data.goldCoin = 3;
+        play.Data.hartLife = 40;
+        play.Data.ores.Add(new PlayerOreData { id = 1, num = 4 });
+        play.Do("wait 0.1");
+        Assert.Equal("1", play.Show("Depth"));
+        Assert.Equal("240/200", play.Show("Life"));
+        Assert.Equal("12", play.Show("Energy"));
+        Assert.Equal("3", play.Show("Gold"));
+        Assert.Equal("4/20", play.Show("Hold"));
+        Assert.Equal("40/100", play.Show("BaseLife"));
+        Assert.StartsWith(((int)play.Data.oli) + "/150", play.Show("Fuel"));
+    }
+
+    [Fact]
+    public void DeathOpensGameOverAndResetEmptiesTheHold()
+    {
+        var play = Play.NewGame();
+        play.Player.SetLife(-10);
+        Assert.Equal("-10", play.Show("Amount"));
+        play.Data.ores.Add(new PlayerOreData { id = 1, num = 4 });
+        play.Data.hartLife = 0;
+        play.Put(30, 0.35f);
+        play.Player.SetLife(-1000);
+        play.Do("wait 1.2");
+        Assert.Equal(0, play.Data.life);
+        Assert.NotNull(play.Show("GameOverText"));
+        play.Do("click Reset");
+        Assert.Empty(play.Data.ores);
+        Assert.Equal(new Vector3(20, 1), play.Player.transform.position);
+        Assert.Equal(100, play.Data.hartLife);
+        Assert.Equal(500 + 2000, play.Data.coin);
+        Assert.Null(play.Show("GameOverText"));
+    }
+
+    [Fact]
+    public void ReviveRefillsAndKeepsTheHold()
+    {
+        var play = Play.NewGame();
+        play.Data.ores.Add(new PlayerOreData { id = 1, num = 4 });
+        play.Player.SetLife(-1000);
+        play.Do("wait 1.2", "click Revive");
+        Assert.Equal(200, play.Data.life);
+        Assert.Equal(150, play.Data.oli);
+        Assert.Equal(4, play.Data.GetOreById(1).num);
+    }
+
+    [Fact]
+    public void TheGoldAdPaysOnceInFourMinutes()
+    {
+        var play = Play.NewGame();
+        Assert.Equal("准备好了", play.Show("AdLabel"));
+        play.Do("click Ad", "wait 0.1");
+        Assert.Equal(5, play.Data.goldCoin);
+        Assert.StartsWith("4:", play.Show("AdLabel"));
+        play.Do("click Ad");
+        Assert.Equal(5, play.Data.goldCoin);
+    }
+
+    [Fact]
+    public void TheMenuPausesAndTheSoundChoiceIsKept()
+    {
+        var play = Play.NewGame();
+        play.Do("click OpenMenu", "stick 1 0", "wait 0.5");
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(20, play.Player.transform.position.x);
+        Assert.Equal("关闭音效", play.Show("Audio"));
+        play.Do("click Audio", "wait 0.1");
+        Assert.Equal("开启音效", play.Show("Audio"));
+        play.Do("click Resume", "stick 0 0");
+        Assert.Equal(1, Time.timeScale);
+        play.Do("quit");
+        new Play(play.folder).Do("click Continue", "wait 3");
+        Assert.False(AudioManager.Instance.playAudio);
+    }
+
+    [Fact]
+    public void TheCameraAndBackgroundsFollowTheCart()
+    {
+        var play = Play.NewGame();
+        play.Player.rBody.bodyType = RigidbodyType2D.Kinematic;
+        play.Put(12, -30.5f);
+        play.Do("wait 0.1");
+        var camera = Program.Find("Main Camera").transform.position;
+        Assert.Equal(-40, camera.y);
+        Assert.Equal(camera.y, Program.Find("Background").transform.position.y);
+        Assert.Equal(camera.y, Program.Find("GroundBackground").transform.position.y);
+    }
+
+    [Fact]
+    public void JoysticksFollowTheirRules()
+    {
+        var play = Play.NewGame();
+        var dynamic = (DynamicJoystick)play.Player.joystick;
+        play.Do("stick 1 1");
+        Assert.Equal(0.707f, dynamic.Horizontal, 3);
+        Assert.True(dynamic.background.gameObject.activeSelf);
+        play.Do("stick 0 0");
+        Assert.Equal(0, dynamic.Horizontal);
+        Assert.False(dynamic.background.gameObject.activeSelf);
+
+        var floating = Stick<FloatingJoystick>(out var background);
+        floating.OnPointerDown(new PointerEventData { position = new Vector2(30, 40) });
+        Assert.Equal(new Vector3(30, 40), background.position);
+        floating.OnDrag(new PointerEventData { position = new Vector2(55, 40) });
+        Assert.Equal(0.5f, floating.Horizontal);
+        var fixedStick = Stick<FixedJoystick>(out background);
+        fixedStick.OnPointerDown(new PointerEventData { position = new Vector2(30, 40) });
+        Assert.Equal(Vector3.zero, background.position);
+        Assert.Equal(0.6f, fixedStick.Horizontal);
+
+        var example = new GameObject("Example", typeof(Rigidbody), typeof(JoystickPlayerExample)).GetComponent<JoystickPlayerExample>();
+        example.variableJoystick = Stick<VariableJoystick>(out background);
+        example.rb = example.GetComponent<Rigidbody>();
+        example.speed = 10;
+        example.variableJoystick.OnPointerDown(new PointerEventData { position = new Vector2(0, 50) });
+        play.Do("wait 1");
+        Assert.True(example.transform.position.z > 1);
+    }
+
+    static T Stick<T>(out RectTransform background) where T : Joystick
+    {
+        var stick = new GameObject(typeof(T).Name, typeof(RectTransform), typeof(T)).GetComponent<T>();
+        background = (RectTransform)new GameObject("Background", typeof(RectTransform)).transform;
+        background.SetParent(stick.transform, false);
+        stick.background = background;
+        Engine.Step();
+        return stick;
+    }
+}
