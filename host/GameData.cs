@@ -26,26 +26,26 @@ static class GameData
         return ore;
     }
 
-    /// <summary>The five defaults of PlayerData (1 body, 6 fly, 9 foot, 13 head, 18 tail), then a head and a body that cost energy.</summary>
+    /// <summary>The five defaults of PlayerData (1 body, 6 fly, 9 foot, 13 head, 18 tail), and a head and a body that cost energy.</summary>
     public static List<CarCompAssets> Parts(System.Func<CarCompAssets.Days, GameObject> prefab)
     {
         var parts = new List<CarCompAssets>
         {
+            Part(14, "合金钻头", "head2", CarCompAssets.Days.Head, 100, prefab),
+            Part(13, "基础钻头", "head1", CarCompAssets.Days.Head, 0, prefab),
+            Part(2, "加固车身", "body2", CarCompAssets.Days.Body, 200, prefab),
             Part(1, "基础车身", "body1", CarCompAssets.Days.Body, 0, prefab),
             Part(6, "基础推进器", "fly1", CarCompAssets.Days.Fly, 0, prefab),
             Part(9, "基础轮子", "foot1", CarCompAssets.Days.Foot, 0, prefab),
-            Part(13, "基础钻头", "head1", CarCompAssets.Days.Head, 0, prefab),
             Part(18, "基础油箱", "tail1", CarCompAssets.Days.Tail, 0, prefab),
-            Part(14, "合金钻头", "head2", CarCompAssets.Days.Head, 100, prefab),
-            Part(2, "加固车身", "body2", CarCompAssets.Days.Body, 200, prefab),
         };
-        parts[0].lifeMax = 100; parts[0].itemMax = 10;
-        parts[1].flyForce = 1;
-        parts[2].runSpeed = 1;
-        parts[3].atk = 20;
-        parts[4].oliMax = 50; parts[4].decOli = 0.2;
-        parts[5].atk = 60; parts[5].decOli = 0.3;
-        parts[6].lifeMax = 200; parts[6].itemMax = 20; parts[6].def = 5;
+        parts[0].atk = 60; parts[0].decOli = 0.3;
+        parts[1].atk = 20;
+        parts[2].lifeMax = 200; parts[2].itemMax = 20; parts[2].def = 5;
+        parts[3].lifeMax = 100; parts[3].itemMax = 10;
+        parts[4].flyForce = 1;
+        parts[5].runSpeed = 1;
+        parts[6].oliMax = 50; parts[6].decOli = 0.2;
         return parts;
     }
 

@@ -128,6 +128,19 @@ namespace UnityEngine
                 if (go.transform.parent == null) Refresh(go);
         }
 
+        /// <summary>Marks an object bound for destruction, with what it holds, so that it gets no more messages.</summary>
+        internal static void Mark(Object obj)
+        {
+            obj.markedForDestroy = true;
+            var go = obj as GameObject;
+            if (go == null) return;
+            foreach (var t in Walk(go.transform))
+            {
+                t.gameObject.markedForDestroy = true;
+                foreach (var c in t.gameObject.components) c.markedForDestroy = true;
+            }
+        }
+
         internal static void ScheduleDestroy(Object obj, float time) => doomed.Add((obj, time));
 
         internal static void DestroyNow(Object obj)

@@ -35,7 +35,7 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             if (!obj) return;
-            if (t <= 0) obj.markedForDestroy = true;
+            if (t <= 0) Engine.Mark(obj);
             Engine.ScheduleDestroy(obj, Time.time + t);
         }
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
