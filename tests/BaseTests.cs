@@ -88,6 +88,7 @@ public class BaseTests
         var play = Play.NewGame();
         var ground = MapManger.Instance.tilemap;
         play.Data.life = 1000;
+        ((TileItem)ground.GetTile(new Vector3Int(20, -1, 0))).itemAssets.life = 400;
         play.Data.sps.Add(new PlayerSpData { id = 2, num = 1 });
         play.Do("click OpenItemBag", "wait 0.1", "click ItemRow", "click Use", "wait 5.1");
         Assert.Null(ground.GetTile(new Vector3Int(20, -1, 0)));
@@ -132,6 +133,7 @@ public class BaseTests
         play.Put(13, 0.35f);
         play.Do("wait 0.1", "click DoorBackBtn", "click Go", "wait 4");
         Assert.Equal(25.5f, play.Player.transform.position.x);
+        play.Player.Init(false);
         play.Do("click Delete");
         Assert.Equal("未使用", play.Show("PortalDepth"));
         play.Do("wait 0.1");
@@ -169,6 +171,7 @@ public class BaseTests
     {
         var play = Play.NewGame();
         play.Data.ores.Add(new PlayerOreData { id = 1, num = 3 });
+        play.Data.GetCarCompByName("head1").level = 4;
         play.Do("click OpenCart", "wait 0.1");
         Assert.Equal("基本属性", play.Show("DetailTitle"));
         Assert.Equal("飞行:1", play.Show("Stat"));
@@ -182,7 +185,7 @@ public class BaseTests
         play.Do("type DropCount 2", "click ConfirmDrop");
         Assert.Equal(1, play.Data.GetOreById(1).num);
         play.Do("click PartItem", "wait 0.1");
-        Assert.Equal("合金钻头 Lv.1".Replace("合金", "基础"), play.Show("DetailTitle"));
+        Assert.Equal("基础钻头 Lv.4", play.Show("DetailTitle"));
         Assert.Equal("伤害+20", play.Show("Stat"));
     }
 

@@ -136,6 +136,15 @@ public class GameTests
     }
 
     [Fact]
+    public void OreOfANewGroupWaitsOffScreen()
+    {
+        var play = Play.NewGame();
+        play.Put(0.6f, 0.35f);
+        play.Do("wait 0.5");
+        Assert.Empty(play.Data.ores);
+    }
+
+    [Fact]
     public void TheStatusBarShowsThePlayer()
     {
         var play = Play.NewGame();
