@@ -230,7 +230,7 @@ public static class Scenes
         player.transform.position = new Vector3(20, 1);
         player.rBody = Body(player.gameObject, RigidbodyType2D.Kinematic);
         player.rBody.mass = 5;
-        Box(player.gameObject, 0.9f, 0.7f, false);
+        Box(player.gameObject, 0.6f, 0.7f, false);
         player.carMaterial = new Material();
         player.getOrePrb = getOre;
         player.hartSprite = Blank("life");
