@@ -57,7 +57,7 @@ namespace UnityEngine
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType) =>
                 objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized)
+                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)))
                     .Cast<MemberInfo>().ToList();
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {

@@ -122,7 +122,7 @@ namespace UnityEngine
         public void Stop() => playing = false;
     }
 
-    /// <summary>isPlaying from Play until Pause or Stop; no sound is played.</summary>
+    /// <summary>isPlaying from Play until Pause; no sound is played.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -133,6 +133,5 @@ namespace UnityEngine
         public bool isPlaying => playing;
         public void Play() => playing = true;
         public void Pause() => playing = false;
-        public void Stop() { playing = false; time = 0; }
     }
 }

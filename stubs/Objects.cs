@@ -55,7 +55,6 @@ namespace UnityEngine
         internal bool keep;
         internal bool active = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -68,7 +67,6 @@ namespace UnityEngine
 
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public GameObject gameObject => this;
 
         public void SetActive(bool value)
         {

@@ -261,7 +261,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, VelocityChange }
 
     public class Rigidbody : Component
     {
@@ -272,8 +272,7 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (mode == ForceMode.Force) acceleration += force / mass;
-            else if (mode == ForceMode.Acceleration) acceleration += force;
-            else velocity += mode == ForceMode.Impulse ? force / mass : force;
+            else velocity += force;
         }
 
         internal static void Simulate(float dt)

@@ -22,9 +22,7 @@ namespace UnityEngine.Advertisements
         static bool initialized;
 
         public static void AddListener(IUnityAdsListener listener) => listeners.Add(listener);
-        public static void RemoveListener(IUnityAdsListener listener) => listeners.Remove(listener);
         public static void Initialize(string gameId) => initialized = true;
-        public static void Initialize(string gameId, bool testMode) => initialized = true;
         public static bool IsReady() => initialized;
 
         public static void Show(string placementId)

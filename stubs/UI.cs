@@ -19,13 +19,11 @@ namespace UnityEngine.Events
             foreach (var d in listeners) copy.listeners.Add(map(d));
             return copy;
         }
-        public void RemoveAllListeners() => listeners.Clear();
     }
 
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke()
         {
             foreach (var d in listeners.ToArray()) ((UnityAction)d)();
@@ -35,7 +33,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void Invoke(T0 arg0)
         {
             foreach (var d in listeners.ToArray()) ((UnityAction<T0>)d)(arg0);
