@@ -332,9 +332,12 @@ public static class Scenes
         Box(block, 0.98f, 0.98f, false);
         var hurt = Go(name + "Area", block.transform, typeof(T));
         Box(hurt, 1.1f, 1.1f, true);
-        var top = typeof(T).GetField("TopGameObject");
-        top.SetValue(hurt.GetComponent<T>(), block);
-        if (hurt.GetComponent<T>() is Ryan ryan) ryan.shanghai = 20;
+        if (hurt.GetComponent<T>() is Ryan ryan)
+        {
+            ryan.TopGameObject = block;
+            ryan.shanghai = 20;
+        }
+        else hurt.GetComponent<Skuai>().TopGameObject = block;
         return block;
     }
 
