@@ -291,8 +291,8 @@ public static class Scenes
         var shopNpc = Go("OreShopNpc", null, typeof(NpcShowBtn));
         shopNpc.transform.position = new Vector3(27, 1);
         Box(shopNpc, 3, 2, true);
-        shopNpc.GetComponent<NpcShowBtn>().funcBtn = canvas.Find("OpenOreShop");
-        canvas.Find("OpenOreShop").SetActive(false);
+        shopNpc.GetComponent<NpcShowBtn>().funcBtn = Program.Find("OpenOreShop");
+        Program.Find("OpenOreShop").SetActive(false);
         var doorNpc = Go("PortalNpc", null, typeof(NpcShowBtn), typeof(ChuanSSp));
         doorNpc.transform.position = new Vector3(13, 1);
         Box(doorNpc, 3, 2, true);
@@ -356,18 +356,6 @@ public static class Scenes
         zhadan.boomType = type;
         zhadan.atk = type == Zhadan.BoomType.C4 ? 1000 : 400;
         return bomb;
-    }
-
-    /// <summary>Finds a child by name anywhere below t.</summary>
-    static GameObject Find(this Transform t, string name)
-    {
-        foreach (Transform child in t)
-        {
-            if (child.gameObject.name == name) return child.gameObject;
-            var found = child.Find(name);
-            if (found != null) return found;
-        }
-        return null;
     }
 
     static void BasePanels(Transform canvas, Transform controls, GameManager game, MapManger map, HartBuild hart)
@@ -464,7 +452,7 @@ public static class Scenes
 
         // Portals: opened from the portal NPC's DoorBackBtn.
         var portals = Panel("Portals", canvas, controls);
-        game.DoorBackBtn = controls.Find("OpenPortals");
+        game.DoorBackBtn = Program.Find("OpenPortals");
         game.DoorBackBtn.name = "DoorBackBtn";
         game.DoorBackBtn.SetActive(false);
         Btn("Return", portals.transform, "返回地面", game.DoorBack);

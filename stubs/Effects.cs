@@ -88,7 +88,7 @@ namespace UnityEngine
         {
             foreach (var go in Engine.objects.ToArray())
             {
-                if (go.destroyed || go.markedForDestroy || !go.activeInHierarchy) continue;
+                if (!Engine.Live(go)) continue;
                 foreach (var c in go.components.ToArray())
                     if (c is Animator a && a.enabled && !a.destroyed && !a.markedForDestroy) a.Advance(dt * a.speed);
             }

@@ -70,6 +70,9 @@ namespace UnityEngine
                 foreach (var x in Walk(child)) yield return x;
         }
 
+        /// <summary>Active, and neither destroyed nor bound for destruction.</summary>
+        internal static bool Live(GameObject go) => go.activeInHierarchy && !go.destroyed && !go.markedForDestroy;
+
         static IEnumerable<MonoBehaviour> Live()
         {
             foreach (var go in objects.ToArray())
@@ -110,13 +113,16 @@ namespace UnityEngine
                         if (!b.awoken) { b.awoken = true; Messages.Send(b, "Awake"); }
                         if (b.wasActive) Messages.Send(b, "OnEnable");
                     }
-                    else if (!now && b.wasActive)
-                    {
-                        b.wasActive = false;
-                        Messages.Send(b, "OnDisable");
-                        StopCoroutines(b);
-                    }
+                    else if (!now && b.wasActive) Disable(b);
                 }
+        }
+
+        /// <summary>OnDisable, and the behaviour's coroutines stop.</summary>
+        static void Disable(MonoBehaviour b)
+        {
+            b.wasActive = false;
+            Messages.Send(b, "OnDisable");
+            StopCoroutines(b);
         }
 
         internal static void Build(Action builder)
@@ -151,26 +157,18 @@ namespace UnityEngine
                 var all = Walk(go.transform).ToArray();
                 foreach (var t in all)
                     foreach (var c in t.gameObject.components.ToArray())
-                        if (c is MonoBehaviour b && b.wasActive)
-                        {
-                            b.wasActive = false;
-                            Messages.Send(b, "OnDisable");
-                        }
+                        if (c is MonoBehaviour b && b.wasActive) Disable(b);
                 go.transform.parentT?.children.Remove(go.transform);
                 foreach (var t in all)
                 {
-                    foreach (var c in t.gameObject.components)
-                    {
-                        c.destroyed = true;
-                        if (c is MonoBehaviour b) StopCoroutines(b);
-                    }
+                    foreach (var c in t.gameObject.components) c.destroyed = true;
                     t.gameObject.destroyed = true;
                     objects.Remove(t.gameObject);
                 }
             }
             else if (obj is Component comp)
             {
-                if (comp is MonoBehaviour b && b.wasActive) { b.wasActive = false; Messages.Send(b, "OnDisable"); StopCoroutines(b); }
+                if (comp is MonoBehaviour b && b.wasActive) Disable(b);
                 comp.gameObject.components.Remove(comp);
                 comp.destroyed = true;
             }

@@ -127,14 +127,13 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -146,14 +145,12 @@ namespace UnityEngine
         public Transform root => parentT == null ? this : parentT.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Vector3 position
         {
             get => parentT == null ? localPosition : parentT.position + localPosition;
             set => localPosition = parentT == null ? value : value - parentT.position;
         }
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 right => localRotation * Vector3.right;
         public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, localRotation, localScale);
 
@@ -192,7 +189,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     public class ScriptableObject : Object
@@ -223,12 +219,6 @@ namespace UnityEngine
     {
         public static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
-            if (original is ScriptableObject so)
-            {
-                var copy = (Object)Activator.CreateInstance(so.GetType(), true);
-                foreach (var f in Fields(so.GetType())) f.SetValue(copy, f.GetValue(so));
-                return copy;
-            }
             var go = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
             var clone = CopyTree(go, null, map);

@@ -112,18 +112,16 @@ namespace UnityEngine
             foreach (var c in Colliders())
                 if (c is CompositeCollider2D && !c.isTrigger && c.GetComponent<Tilemap>() is Tilemap map) solids.Add(map);
             foreach (var go in Engine.objects.ToArray())
-                if (Live(go) && go.GetComponent<Rigidbody2D>() is Rigidbody2D rb && !rb.markedForDestroy) Move(rb, solids, dt);
+                if (Engine.Live(go) && go.GetComponent<Rigidbody2D>() is Rigidbody2D rb && !rb.markedForDestroy) Move(rb, solids, dt);
             Contacts(Colliders());
         }
-
-        static bool Live(GameObject go) => go.activeInHierarchy && !go.destroyed && !go.markedForDestroy;
 
         /// <summary>The enabled colliders on live objects.</summary>
         static List<Collider2D> Colliders()
         {
             var list = new List<Collider2D>();
             foreach (var go in Engine.objects)
-                if (Live(go))
+                if (Engine.Live(go))
                     foreach (var c in go.components)
                         if (c is Collider2D col && col.enabled && !col.destroyed && !col.markedForDestroy) list.Add(col);
             return list;
@@ -234,7 +232,7 @@ namespace UnityEngine
                 if (!now.ContainsKey(pair.Key)) Tell(sends, pair.Key, pair.Value, "Exit");
             contacts = now;
             foreach (var (to, message, arg) in sends)
-                if (Live(to)) to.SendMessage(message, arg);
+                if (Engine.Live(to)) to.SendMessage(message, arg);
         }
 
         static void Tell(List<(GameObject, string, object)> sends, (Collider2D a, Collider2D b) pair, bool trigger, string phase)
@@ -278,7 +276,7 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             foreach (var go in Engine.objects.ToArray())
-                if (go.activeInHierarchy && !go.destroyed && !go.markedForDestroy && go.GetComponent<Rigidbody>() is Rigidbody rb)
+                if (Engine.Live(go) && go.GetComponent<Rigidbody>() is Rigidbody rb)
                 {
                     rb.velocity += rb.acceleration * dt;
                     rb.acceleration = Vector3.zero;

@@ -107,13 +107,11 @@ namespace UnityEngine
     {
         public Vector3 min, max;
         public Bounds(Vector3 min, Vector3 max) { this.min = min; this.max = max; }
-        public Vector3 size => max - min;
     }
 
     public struct Matrix4x4
     {
         public Vector3 position;
-        public static Matrix4x4 identity => new Matrix4x4();
         public static Matrix4x4 TRS(Vector3 position, Quaternion rotation, Vector3 scale) => new Matrix4x4 { position = position };
     }
 
@@ -121,7 +119,6 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public static float Max(float a, float b) => a > b ? a : b;
-        public static float Min(float a, float b) => a < b ? a : b;
         public static int Abs(int v) => Math.Abs(v);
         public static float Abs(float v) => Math.Abs(v);
         public static float Ceil(float f) => (float)Math.Ceiling(f);
