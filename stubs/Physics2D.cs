@@ -144,6 +144,7 @@ namespace UnityEngine
             rb.force = Vector2.zero;
             var box = rb.GetComponent<BoxCollider2D>();
             bool blocked = rb.bodyType == RigidbodyType2D.Dynamic && box != null && box.enabled && !box.isTrigger;
+            if (blocked) { var (min, max) = Box(box); rb.position += PushOut(solids, min, max); }
             float dx = rb.velocity.x * dt;
             if (blocked)
             {
@@ -160,6 +161,27 @@ namespace UnityEngine
                 if (free != dy) { dy = free; rb.velocity.y = 0; }
             }
             rb.position += new Vector2(0, dy);
+        }
+
+        /// <summary>How a box that starts inside solid cells gets out, as Unity's solver pushes it: the least move
+        /// along x or y that clears all the cells it overlaps (zero when it overlaps none).</summary>
+        static Vector2 PushOut(List<Tilemap> solids, Vector2 min, Vector2 max)
+        {
+            float left = 0, right = 0, down = 0, up = 0;
+            foreach (var map in solids)
+            {
+                Vector2 o = map.transform.position;
+                for (int x = Mathf.FloorToInt(min.x - o.x + Eps); x < max.x - o.x - Eps; x++)
+                    for (int y = Mathf.FloorToInt(min.y - o.y + Eps); y < max.y - o.y - Eps; y++)
+                        if (map.cells.ContainsKey(new Vector3Int(x, y)))
+                        {
+                            left = Math.Min(left, o.x + x - max.x); right = Math.Max(right, o.x + x + 1 - min.x);
+                            down = Math.Min(down, o.y + y - max.y); up = Math.Max(up, o.y + y + 1 - min.y);
+                        }
+            }
+            if (up == 0) return Vector2.zero;
+            float least = Math.Min(Math.Min(-left, right), Math.Min(-down, up));
+            return least == up ? new Vector2(0, up) : least == -down ? new Vector2(0, down) : least == right ? new Vector2(right, 0) : new Vector2(left, 0);
         }
 
         /// <summary>How far a box may move by d along x (or y) before its leading edge meets a solid cell.</summary>

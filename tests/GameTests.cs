@@ -31,8 +31,11 @@ public class GameTests
         Assert.True(File.Exists(first.SaveFile("Maps_mapto1")));
         Assert.True(File.Exists(first.SaveFile("Map_Builds")));
         var play = new Play(first.folder);
-        play.Do("click Continue", "wait 3");
+        play.Do("click Continue", "wait 6");
         Assert.InRange(play.Player.transform.position.x, x - 0.06f, x + 0.06f);
+        // Saved with one decimal, the cart comes back 0.05 inside the ground and stands on it again.
+        Assert.InRange(play.Player.transform.position.y, 0.34f, 0.36f);
+        Assert.Equal("1", play.Show("Depth"));
     }
 
     [Fact]
