@@ -24,7 +24,7 @@ public class BagItem : MonoBehaviour
     public void ShowInfo()
     {
         Debug.Log(itemAssets);
-        // Works through the OliBag singleton, so it targets the most recently awakened bag.
-        OliBag.Instance.SetShowInfo(itemAssets);
+        // Shows the info in the bag panel that holds this row.
+        GetComponentInParent<OliBag>().SetShowInfo(itemAssets);
     }
 }

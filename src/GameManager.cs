@@ -42,6 +42,7 @@ public class GameManager : MonoBehaviour
     public bool testMode;
 
     public GameObject DoorBackBtn;
+    private AdsListener adsListener = new AdsListener();
 
     private void Awake()
     {
@@ -52,12 +53,17 @@ public class GameManager : MonoBehaviour
     // Start is called before the first frame update
     private void Start()
     {
-        Advertisement.AddListener(new AdsListener());
+        Advertisement.AddListener(adsListener);
         Advertisement.Initialize(gameId);
         if (!JsonUtil.instance.isFile(PlayerController.Instance.dataPath))
         {
             chat.SetActive(true);
         }
+    }
+
+    private void OnDestroy()
+    {
+        Advertisement.RemoveListener(adsListener);
     }
 
     // Update is called once per frame
@@ -67,8 +73,8 @@ public class GameManager : MonoBehaviour
         if (Advertisement.IsReady())
         {
 
-            // The countdown uses five minutes, while ShowAd enforces the four-minute readyTime.
-            var news = lastLookTime.AddMinutes(5) - DateTime.Now;
+            // Counts down to the end of ShowAd's four-minute readyTime.
+            var news = lastLookTime.AddMilliseconds(readyTime) - DateTime.Now;
 
             if (news.TotalMilliseconds <= 0)
             {

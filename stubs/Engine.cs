@@ -117,12 +117,16 @@ namespace UnityEngine
                 }
         }
 
-        /// <summary>OnDisable, and the behaviour's coroutines stop.</summary>
-        static void Disable(MonoBehaviour b)
+        /// <summary>OnDisable if it was active, and the behaviour's coroutines stop; when destroyed, then OnDestroy if it woke.</summary>
+        static void Disable(MonoBehaviour b, bool destroy = false)
         {
-            b.wasActive = false;
-            Messages.Send(b, "OnDisable");
-            StopCoroutines(b);
+            if (b.wasActive)
+            {
+                b.wasActive = false;
+                Messages.Send(b, "OnDisable");
+                StopCoroutines(b);
+            }
+            if (destroy && b.awoken) Messages.Send(b, "OnDestroy");
         }
 
         internal static void Build(Action builder)
@@ -157,7 +161,7 @@ namespace UnityEngine
                 var all = Walk(go.transform).ToArray();
                 foreach (var t in all)
                     foreach (var c in t.gameObject.components.ToArray())
-                        if (c is MonoBehaviour b && b.wasActive) Disable(b);
+                        if (c is MonoBehaviour b) Disable(b, true);
                 go.transform.parentT?.children.Remove(go.transform);
                 foreach (var t in all)
                 {
@@ -168,7 +172,7 @@ namespace UnityEngine
             }
             else if (obj is Component comp)
             {
-                if (comp is MonoBehaviour b && b.wasActive) Disable(b);
+                if (comp is MonoBehaviour b) Disable(b, true);
                 comp.gameObject.components.Remove(comp);
                 comp.destroyed = true;
             }

@@ -15,13 +15,14 @@ namespace UnityEngine.Advertisements
         void OnUnityAdsDidFinish(string placementId, ShowResult showResult);
     }
 
-    /// <summary>Listeners are kept for the whole run, as in Unity. A shown ad is watched to the end at once.</summary>
+    /// <summary>Listeners are kept for the whole run until removed, as in Unity. A shown ad is watched to the end at once.</summary>
     public static class Advertisement
     {
         static readonly List<IUnityAdsListener> listeners = new List<IUnityAdsListener>();
         static bool initialized;
 
         public static void AddListener(IUnityAdsListener listener) => listeners.Add(listener);
+        public static void RemoveListener(IUnityAdsListener listener) => listeners.Remove(listener);
         public static void Initialize(string gameId) => initialized = true;
         public static bool IsReady() => initialized;
 

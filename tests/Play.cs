@@ -1,11 +1,8 @@
 // Drives the host as a player would: its scenes, its commands, one save folder per run.
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.Advertisements;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -14,15 +11,12 @@ public class Play
     public readonly string folder;
 
     /// <summary>A run of the host; the same folder again is the next run on that machine.</summary>
-    public Play(string folder = null)
+    public Play(string folder = null, string scene = null)
     {
         this.folder = folder ?? Path.Combine(Path.GetTempPath(), "mining-tests", Guid.NewGuid().ToString());
         Application.persistentDataPath = this.folder;
         Time.timeScale = 1;
-        // The ads service keeps its listeners for the process, as one app run would.
-        foreach (var f in typeof(Advertisement).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-            if (f.GetValue(null) is IList list) list.Clear();
-        Program.Start();
+        Program.Start(scene);
     }
 
     /// <summary>NewGame, then the loading screen and the opening fade: the cart stands on the ground.</summary>
