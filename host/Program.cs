@@ -1,5 +1,7 @@
-// The start: registers the two scenes, loads LoginScene and plays the player's typed commands.
+// The start: registers the scenes, loads LoginScene (or, with the argument joysticks, the Joystick
+// Pack's example) and plays the player's typed commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -10,25 +12,32 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    public static void Main()
+    public static void Main(string[] args)
     {
-        Start();
+        Start(args.FirstOrDefault());
         string line;
         while ((line = Console.ReadLine()) != null && Execute(line, Console.Out)) { }
     }
 
-    public static void Start()
+    public static void Start(string scene = null)
     {
         SceneManager.Register("LoginScene", Scenes.Login);
         SceneManager.Register("GameScene", Scenes.Game);
-        SceneManager.LoadScene("LoginScene");
+        SceneManager.Register("Joysticks", Scenes.Joysticks);
+        SceneManager.LoadScene(scene == "joysticks" ? "Joysticks" : "LoginScene");
         Engine.Step();
     }
 
-    /// <summary>The first active object of that name, in hierarchy order.</summary>
-    public static GameObject Find(string name) => Engine.Hierarchy().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+    /// <summary>The first active object of that name, in hierarchy order; NAME#N the Nth.</summary>
+    public static GameObject Find(string name)
+    {
+        int nth = 1, hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash);
+        else nth = 1;
+        return Engine.Hierarchy().Where(go => go.name == name && go.activeInHierarchy).Skip(nth - 1).FirstOrDefault();
+    }
 
-    static Joystick held;
+    static readonly HashSet<Joystick> held = new HashSet<Joystick>();
 
     /// <summary>Plays one command; false on quit.</summary>
     public static bool Execute(string line, TextWriter output)
@@ -60,8 +69,8 @@ public static class Program
                 if (target == null) { output.WriteLine("no object " + words[1]); return true; }
                 Press(target, command == "down");
                 return true;
-            case "stick" when words.Length == 3 && float.TryParse(words[1], out var x) && float.TryParse(words[2], out var y):
-                Stick(x, y);
+            case "stick" when words.Length == 3 && float.TryParse(words[1], out var x) && float.TryParse(words[2].Split(' ')[0], out var y):
+                Stick(x, y, words[2].Split(' ', 2).Skip(1).FirstOrDefault(), output);
                 return true;
             case "type" when words.Length == 3:
                 var field = target?.GetComponent<InputField>();
@@ -78,12 +87,17 @@ public static class Program
                     if (text != null) output.WriteLine(go.name + ": " + text.Replace("\n", " "));
                 }
                 return true;
+            case "where" when words.Length > 1:
+                var name = line.Trim().Substring(5).Trim();
+                var found = Find(name);
+                output.WriteLine(found == null ? "no object " + name : name + " at " + found.transform.position);
+                return true;
             case "quit" when words.Length == 1:
                 Engine.LoseFocus();
                 Engine.Step();
                 return false;
             default:
-                output.WriteLine("commands: click NAME | down NAME | up NAME | stick X Y | type NAME TEXT | wait SECONDS | show | quit");
+                output.WriteLine("commands: click NAME | down NAME | up NAME | stick X Y [NAME] | type NAME TEXT | wait SECONDS | show | where NAME | quit (NAME#N: the Nth of that name)");
                 return true;
         }
     }
@@ -103,22 +117,18 @@ public static class Program
         else target.GetComponent<IPointerUpHandler>()?.OnPointerUp(data);
     }
 
-    /// <summary>Holds the on-screen joystick at x, y (each -1 to 1) of its radius; 0 0 lets go.</summary>
-    static void Stick(float x, float y)
+    /// <summary>Holds the joystick of that name (else the first) at x, y (each -1 to 1) of its radius; 0 0 lets go.</summary>
+    static void Stick(float x, float y, string name, TextWriter output)
     {
-        var stick = held != null ? held : Engine.Hierarchy().Select(go => go.GetComponent<Joystick>()).FirstOrDefault(j => j != null && j.gameObject.activeInHierarchy);
-        if (stick == null) return;
+        var stick = (name == null ? Engine.Hierarchy() : new[] { Find(name) }).Select(go => go?.GetComponent<Joystick>()).FirstOrDefault(j => j != null && j.gameObject.activeInHierarchy);
+        if (stick == null) { output.WriteLine("no joystick " + name); return; }
         if (x == 0 && y == 0)
         {
-            if (held != null) stick.OnPointerUp(new PointerEventData { position = stick.background.position });
-            held = null;
+            if (held.Remove(stick)) stick.OnPointerUp(new PointerEventData { position = stick.background.position });
             return;
         }
-        if (held == null)
-        {
-            held = stick;
-            stick.OnPointerDown(new PointerEventData { position = stick.background.position });
-        }
+        // A finger lands on the joystick's own area, where a floating or dynamic one shows its background.
+        if (held.Add(stick)) stick.OnPointerDown(new PointerEventData { position = stick.transform.position });
         var radius = stick.background.sizeDelta / 2;
         stick.OnDrag(new PointerEventData { position = (Vector2)stick.background.position + new Vector2(x * radius.x, y * radius.y) });
     }

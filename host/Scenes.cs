@@ -1,4 +1,4 @@
-// The game's two scenes, as Unity's scene and prefab files held them: objects, components, field
+// The game's two scenes and the Joystick Pack's example, as Unity's scene and prefab files held them: objects, components, field
 // values, button wiring and animation events. Blank placeholders stand in for the art.
 using System;
 using System.Collections.Generic;
@@ -264,9 +264,7 @@ public static class Scenes
         game.boom2Prb = BombPrefab("C4", Zhadan.BoomType.C4);
 
         // Controls.
-        var stick = Ui("Joystick", controls, typeof(DynamicJoystick)).GetComponent<DynamicJoystick>();
-        stick.background = Ui("JoystickBackground", stick.transform).transform as RectTransform;
-        Ui("Handle", stick.background);
+        var stick = Joystick<DynamicJoystick>("Joystick", controls, Vector3.zero);
         player.joystick = stick;
         player.flyButton = Btn("Fly", controls, "飞行");
         Hold(player.flyButton.gameObject, player.InFly, player.OutFly);
@@ -303,6 +301,28 @@ public static class Scenes
         background.BGCamera = camera;
         var groundBackground = Go("GroundBackground", null, typeof(SpriteRenderer), typeof(GroundBackground)).GetComponent<GroundBackground>();
         groundBackground.BGCamera = camera;
+    }
+
+    /// <summary>A joystick: its area at that position, a background and a handle.</summary>
+    static T Joystick<T>(string name, Transform parent, Vector3 position) where T : Joystick
+    {
+        var stick = Ui(name, parent, typeof(T)).GetComponent<T>();
+        stick.transform.localPosition = position;
+        stick.background = Ui(name + "Background", stick.transform).transform as RectTransform;
+        Ui("Handle", stick.background);
+        return stick;
+    }
+
+    /// <summary>The Joystick Pack's example: a fixed and a floating joystick, and a variable one that pushes a 3D body.</summary>
+    public static void Joysticks()
+    {
+        var canvas = Ui("Canvas", null).transform;
+        Joystick<FixedJoystick>("FixedJoystick", canvas, new Vector3(150, 150));
+        Joystick<FloatingJoystick>("FloatingJoystick", canvas, new Vector3(500, 150));
+        var example = Go("Ball", null, typeof(Rigidbody), typeof(JoystickPlayerExample)).GetComponent<JoystickPlayerExample>();
+        example.variableJoystick = Joystick<VariableJoystick>("VariableJoystick", canvas, new Vector3(850, 150));
+        example.rb = example.GetComponent<Rigidbody>();
+        example.speed = 10;
     }
 
     static GameObject Slot(string name, Transform player, bool active)
@@ -415,6 +435,9 @@ public static class Scenes
         partRow.unLockBtn = Btn("UnLock", partRow.transform, "解锁", partRow.UnLock);
         partRow.useBtn = Btn("Use", partRow.transform, "装备", partRow.Use);
         partRow.upBtn = Btn("Up", partRow.transform, "升级", partRow.Up);
+        // Shown by TabCompItem.SetButton for an owned part only.
+        partRow.useBtn.gameObject.SetActive(false);
+        partRow.upBtn.gameObject.SetActive(false);
         var tabs = Ui("Tabs", parts.transform).transform;
         var all = new List<CompTab>();
         foreach (var (name, label, my, type) in new[] { ("AllParts", "全部", false, CarCompAssets.Days.AllComp), ("OwnedParts", "已拥有", true, CarCompAssets.Days.AllComp), ("HeadParts", "钻头", false, CarCompAssets.Days.Head) })

@@ -12,7 +12,8 @@ public class BaseTests
     {
         var play = Play.NewGame();
         play.Data.ores.Add(new PlayerOreData { id = 1, num = 3 });
-        play.Do("click OpenOreBag", "wait 0.1");
+        play.Put(27, 0.35f);
+        play.Do("click OpenOreBag", "click CloseOreBag", "wait 0.1", "click OpenOreShop", "click CloseOreShop", "click OpenOreBag", "wait 0.1");
         Assert.Equal("3", play.Show("Count"));
         play.Do("click OreRow");
         Assert.Equal("铜矿", play.Show("InfoTitle"));
@@ -56,9 +57,10 @@ public class BaseTests
         play.Do("click Yes", "wait 0.1");
         Assert.Equal("金币不足", play.Show("TipText"));
         play.Do("click No");
-        play.Data.goldCoin = 10;
-        play.Do("click Buy", "wait 0.1", "click Yes", "click Buy", "wait 0.1", "click Yes", "wait 0.1");
+        play.Data.goldCoin = 13;
+        play.Do("click Buy", "wait 0.1", "click Yes", "click Buy", "wait 0.1", "click Yes", "wait 0.1", "click Buy#2", "wait 0.1", "click Yes", "wait 0.1");
         Assert.Equal(2, play.Data.sps.Single(sp => sp.id == 1).num);
+        Assert.Equal(1, play.Data.sps.Single(sp => sp.id == 2).num);
         Assert.Equal(0, play.Data.goldCoin);
         Assert.Null(play.Show("DialogText"));
     }
@@ -73,12 +75,13 @@ public class BaseTests
         play.Data.oli = 10;
         play.Do("click OpenItemBag", "wait 0.1");
         Assert.Null(play.Show("Use"));
+        play.Do("click ItemRow#2", "click Use", "wait 0.1");
+        Assert.Equal(150, play.Data.oli);
+        Assert.Equal(10, play.Data.life);
         play.Do("click ItemRow", "click Use", "wait 0.1");
         Assert.Equal(200, play.Data.life);
         Assert.Equal(1, Rows("Items"));
         Assert.Equal("燃料罐", play.Show("ItemTitle"));
-        play.Do("click ItemRow", "click Use", "wait 0.1");
-        Assert.Equal(150, play.Data.oli);
         Assert.Equal("1", play.Show("ItemCount"));
     }
 
@@ -120,11 +123,16 @@ public class BaseTests
         play.Do("click OpenItemBag", "wait 0.1", "click ItemRow", "click Use", "wait 0.1");
         Assert.Equal("没有可用传送门位置", play.Show("TipText"));
         Assert.Null(play.Show("DoorBackBtn"));
+        play.Data.maxDeep = -20;
+        GameManager.Instance.InitDoor();
         play.Put(13, 0.35f);
         play.Do("click CloseItemBag", "wait 0.1", "click DoorBackBtn");
         Assert.Equal("未解锁", play.Show("PortalDepth"));
+        play.Do("click UnLock#2");
+        Assert.Equal(ChuanSongUiItem.Status.UnUsed, GameManager.Instance.chuanSongs[1].data.status);
+        Assert.Equal("未解锁", play.Show("PortalDepth"));
         play.Do("click UnLock");
-        Assert.Equal(8, play.Data.goldCoin);
+        Assert.Equal(3, play.Data.goldCoin);
         Assert.Equal("未使用", play.Show("PortalDepth"));
         play.Do("click ClosePortals");
         play.Put(25.5f, 0.35f);
@@ -152,7 +160,8 @@ public class BaseTests
         play.Do("click OwnedParts", "wait 0.1");
         Assert.Equal(5, Program.Find("OwnedPartsTab").GetComponentsInChildren<TabCompItem>().Length);
         play.Data.coin = 50;
-        play.Do("click HeadParts", "wait 0.1", "click UnLock", "wait 0.1");
+        play.Do("click HeadParts", "wait 0.1", "click Use#1", "wait 0.1", "click UnLock", "wait 0.1");
+        Assert.Equal(13, play.Data.headCompId);
         Assert.Equal("能量不够", play.Show("TipText"));
         play.Data.coin = 500;
         play.Do("click UnLock", "wait 0.1", "click Use", "wait 0.1");

@@ -1,7 +1,6 @@
 // Jobs 4-13, 24 and 28-30: the cart, the map, the status bar, ads, the menu, camera, joysticks.
 using System.IO;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 public class GameTests
@@ -205,9 +204,9 @@ public class GameTests
     {
         var play = Play.NewGame();
         Assert.Equal("准备好了", play.Show("AdLabel"));
-        play.Do("click Ad", "wait 0.1");
+        play.Do("click OpenMenu", "click Title", "wait 3", "click NewGame", "wait 6", "click Ad", "wait 0.1");
         Assert.Equal(5, play.Data.goldCoin);
-        Assert.StartsWith("4:", play.Show("AdLabel"));
+        Assert.Equal("3:59", play.Show("AdLabel"));
         play.Do("click Ad");
         Assert.Equal(5, play.Data.goldCoin);
     }
@@ -236,10 +235,10 @@ public class GameTests
         play.Player.rBody.bodyType = RigidbodyType2D.Kinematic;
         play.Put(12, -30.5f);
         play.Do("wait 0.1");
-        var camera = Program.Find("Main Camera").transform.position;
-        Assert.Equal(-40, camera.y);
-        Assert.Equal(camera.y, Program.Find("Background").transform.position.y);
-        Assert.Equal(camera.y, Program.Find("GroundBackground").transform.position.y);
+        Assert.Equal("Player at (12.0, -30.5, 0.0)", play.Do("where Player").Trim());
+        Assert.Equal("Main Camera at (20.0, -40.0, 0.0)", play.Do("where Main Camera").Trim());
+        Assert.Equal("Background at (20.0, -40.0, 0.0)", play.Do("where Background").Trim());
+        Assert.Equal("GroundBackground at (20.0, -40.0, 0.0)", play.Do("where GroundBackground").Trim());
     }
 
     [Fact]
@@ -249,37 +248,18 @@ public class GameTests
         var dynamic = (DynamicJoystick)play.Player.joystick;
         play.Do("stick 1 1");
         Assert.Equal(0.707f, dynamic.Horizontal, 3);
-        Assert.True(dynamic.background.gameObject.activeSelf);
+        Assert.Equal("JoystickBackground at (14.6, 14.6, 0.0)", play.Do("where JoystickBackground").Trim());
         play.Do("stick 0 0");
         Assert.Equal(0, dynamic.Horizontal);
         Assert.False(dynamic.background.gameObject.activeSelf);
 
-        var floating = Stick<FloatingJoystick>(out var background);
-        floating.OnPointerDown(new PointerEventData { position = new Vector2(30, 40) });
-        Assert.Equal(new Vector3(30, 40), background.position);
-        floating.OnDrag(new PointerEventData { position = new Vector2(55, 40) });
-        Assert.Equal(0.5f, floating.Horizontal);
-        var fixedStick = Stick<FixedJoystick>(out background);
-        fixedStick.OnPointerDown(new PointerEventData { position = new Vector2(30, 40) });
-        Assert.Equal(Vector3.zero, background.position);
-        Assert.Equal(0.6f, fixedStick.Horizontal);
-
-        var example = new GameObject("Example", typeof(Rigidbody), typeof(JoystickPlayerExample)).GetComponent<JoystickPlayerExample>();
-        example.variableJoystick = Stick<VariableJoystick>(out background);
-        example.rb = example.GetComponent<Rigidbody>();
-        example.speed = 10;
-        example.variableJoystick.OnPointerDown(new PointerEventData { position = new Vector2(0, 50) });
-        play.Do("wait 1");
-        Assert.True(example.transform.position.z > 1);
-    }
-
-    static T Stick<T>(out RectTransform background) where T : Joystick
-    {
-        var stick = new GameObject(typeof(T).Name, typeof(RectTransform), typeof(T)).GetComponent<T>();
-        background = (RectTransform)new GameObject("Background", typeof(RectTransform)).transform;
-        background.SetParent(stick.transform, false);
-        stick.background = background;
-        Engine.Step();
-        return stick;
+        var example = new Play(scene: "joysticks");
+        Assert.Equal("no object FloatingJoystickBackground", example.Do("where FloatingJoystickBackground").Trim());
+        example.Do("stick 1 0 FloatingJoystick", "stick 1 0 FixedJoystick", "stick 1 1 VariableJoystick", "wait 1");
+        Assert.Equal("FloatingJoystickBackground at (500.0, 150.0, 0.0)", example.Do("where FloatingJoystickBackground").Trim());
+        Assert.Equal("FixedJoystickBackground at (150.0, 150.0, 0.0)", example.Do("where FixedJoystickBackground").Trim());
+        Assert.Equal("Ball at (3.6, 0.0, 3.6)", example.Do("where Ball").Trim());
+        example.Do("stick 0 0 FloatingJoystick");
+        Assert.Equal("no object FloatingJoystickBackground", example.Do("where FloatingJoystickBackground").Trim());
     }
 }
