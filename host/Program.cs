@@ -69,8 +69,8 @@ public static class Program
                 if (target == null) { output.WriteLine("no object " + words[1]); return true; }
                 Press(target, command == "down");
                 return true;
-            case "stick" when words.Length == 3 && float.TryParse(words[1], out var x) && float.TryParse(words[2].Split(' ')[0], out var y):
-                Stick(x, y, words[2].Split(' ', 2).Skip(1).FirstOrDefault(), output);
+            case "stick" when words.Length == 3 && float.TryParse(words[1], out var x) && words[2].Split(' ', 2) is var rest && float.TryParse(rest[0], out var y):
+                Stick(x, y, rest.Length > 1 ? rest[1] : null, output);
                 return true;
             case "type" when words.Length == 3:
                 var field = target?.GetComponent<InputField>();

@@ -1,5 +1,6 @@
-// The game's two scenes and the Joystick Pack's example, as Unity's scene and prefab files held them: objects, components, field
-// values, button wiring and animation events. Blank placeholders stand in for the art.
+// The game's two scenes and the Joystick Pack's example, as Unity's scene and prefab files held
+// them: objects, components, field values, button wiring and animation events. Blank placeholders
+// stand in for the art.
 using System;
 using System.Collections.Generic;
 using Cinemachine;
