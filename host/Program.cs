@@ -2,6 +2,7 @@
 // Pack's example) and plays the player's typed commands.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -69,7 +70,7 @@ public static class Program
                 if (target == null) { output.WriteLine("no object " + words[1]); return true; }
                 Press(target, command == "down");
                 return true;
-            case "stick" when words.Length == 3 && float.TryParse(words[1], out var x) && words[2].Split(' ', 2) is var rest && float.TryParse(rest[0], out var y):
+            case "stick" when words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var x) && words[2].Split(' ', 2) is var rest && float.TryParse(rest[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var y):
                 Stick(x, y, rest.Length > 1 ? rest[1] : null, output);
                 return true;
             case "type" when words.Length == 3:
@@ -77,7 +78,7 @@ public static class Program
                 if (field == null) output.WriteLine("no input field " + words[1]);
                 else field.text = words[2];
                 return true;
-            case "wait" when words.Length == 2 && float.TryParse(words[1], out var seconds):
+            case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds):
                 Engine.Run(seconds);
                 return true;
             case "show" when words.Length == 1:
