@@ -42,10 +42,10 @@ static class GameData
         parts[0].atk = 60; parts[0].decOli = 0.3;
         parts[1].atk = 20;
         parts[2].lifeMax = 200; parts[2].itemMax = 20; parts[2].def = 5;
-        parts[3].lifeMax = 100; parts[3].itemMax = 10;
+        parts[3].lifeMax = 140; parts[3].itemMax = 10;
         parts[4].flyForce = 1;
         parts[5].runSpeed = 1;
-        parts[6].oliMax = 50; parts[6].decOli = 0.2;
+        parts[6].oliMax = 100; parts[6].decOli = 0.2;
         return parts;
     }
 

@@ -252,6 +252,11 @@ public class BaseMaster : MonoBehaviour
     /// </summary>
     public void BeAtk(double atk)
     {
+        // A dead enemy takes no more hits before it is destroyed, so it dies once.
+        if (life <= 0)
+        {
+            return;
+        }
         life -= atk;
         spriteRenderer.color = Color.red;
         

@@ -20,8 +20,13 @@ public class CenterBag : MonoBehaviour
         // The gap between the maximum and current life.
         var aLife = PlayerController.Instance.data.GetLifeMax() - PlayerController.Instance.data.life;
         // If the gap is fractional, the cast truncates it before multiplying. A gap of 3.7 with
-        // lifeOne 2 gives 6.
-        PlayerController.Instance.data.coin += (int)aLife * lifeOne;
+        // lifeOne 2 costs 6.
+        if (PlayerController.Instance.data.coin < (int)aLife * lifeOne)
+        {
+            UIManager.Instance.Tips(new TipsInfo() { text = "能量不够" });
+            return;
+        }
+        PlayerController.Instance.data.coin -= (int)aLife * lifeOne;
         PlayerController.Instance.data.life = PlayerController.Instance.data.GetLifeMax();
     }
 
@@ -30,7 +35,12 @@ public class CenterBag : MonoBehaviour
         // The gap between the maximum and current oli.
         var aOli = PlayerController.Instance.data.GetOliMax() - PlayerController.Instance.data.oli;
         // If the gap is fractional, the cast truncates it before multiplying.
-        PlayerController.Instance.data.coin += (int)aOli * oliOne;
+        if (PlayerController.Instance.data.coin < (int)aOli * oliOne)
+        {
+            UIManager.Instance.Tips(new TipsInfo() { text = "能量不够" });
+            return;
+        }
+        PlayerController.Instance.data.coin -= (int)aOli * oliOne;
         PlayerController.Instance.data.oli = PlayerController.Instance.data.GetOliMax();
     }
 }

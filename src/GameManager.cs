@@ -2,6 +2,7 @@ using System;
 
 
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -164,11 +165,11 @@ public class GameManager : MonoBehaviour
     /// <returns></returns>
     public Vector3 Vector3Parse(string name)
     {
-        // Expects the "(x, y, z)" form from Vector3.ToString; float.Parse uses the current
-        // culture.
+        // Expects the "(x, y, z)" form from Vector3.ToString, whose numbers use the invariant
+        // culture's dot.
         name = name.Replace("(", "").Replace(")", "");
         var strArr = name.Split(',');
-        return new Vector3(float.Parse(strArr[0]), float.Parse(strArr[1]), float.Parse(strArr[2]));
+        return new Vector3(float.Parse(strArr[0], CultureInfo.InvariantCulture), float.Parse(strArr[1], CultureInfo.InvariantCulture), float.Parse(strArr[2], CultureInfo.InvariantCulture));
     }
     /// <summary>
     /// 返回出生点

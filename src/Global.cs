@@ -6,14 +6,15 @@ public class Global : MonoBehaviour
     private static Global instance;
 
     /// <summary>
-    /// Creates the MonoBehaviour with new when there is no instance, so it is never attached to a
-    /// GameObject.
+    /// Adds the instance to its own GameObject, kept across scenes, when there is none.
     /// </summary>
     public static Global GetInstance()
     {
         if (instance == null)
         {
-            instance = new Global();
+            var go = new GameObject("Global");
+            DontDestroyOnLoad(go);
+            instance = go.AddComponent<Global>();
         }
         return instance;
     }

@@ -15,13 +15,14 @@ public class MapItemAssets {
         JsonUtil.instance.Save(aName,this);
     }
     /// <summary>
-    /// Saves on a worker thread through Loom, so later edits to this object can race with the
-    /// write.
+    /// Saves a copy on a worker thread through Loom, so later edits to this object do not race
+    /// with the write.
     /// </summary>
     public void SaveAsset(){
         string aName = "Maps_"+"mapto" + groupIndex;
+        var copy = JsonUtility.FromJson<MapItemAssets>(JsonUtility.ToJson(this));
         Loom.RunAsync((()=>{
-            JsonUtil.instance.Save(aName,this);
+            JsonUtil.instance.Save(aName,copy);
         }));
         Debug.Log(aName);
     }

@@ -297,7 +297,7 @@ public class MapManger : MonoBehaviour
                 deepNum += _openMap[item];
                 // Weighted pick: the running sum is compared with a random value in [0, deepNum).
                 // Ore ids start at 1 because 0 means plain ground.
-                if (rand <= deepNum)
+                if (rand < deepNum)
                 {
                     oreId = item + 1;
                     break;
@@ -350,7 +350,7 @@ public class MapManger : MonoBehaviour
 
             if (MapLook[i] == null)
             {
-                MapLook.RemoveAt(i);
+                MapLook.RemoveAt(i--);
                 continue;
             }
 

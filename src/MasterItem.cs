@@ -52,6 +52,10 @@ public class MasterItem : MonoBehaviour
         fireTime = 0;
     }
     public void BeAtk(){
+        // A dead monster takes no more hits before it is destroyed, so it pays out once.
+        if(life <= 0){
+            return;
+        }
         life -= PlayerController.Instance.data.GetAtk();
         spriteRenderer.color = Color.red;
         // Destroy takes effect at the end of the frame, so the colour coroutine below still

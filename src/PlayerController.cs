@@ -308,8 +308,7 @@ public class PlayerController : MonoBehaviour
                 Vector3Int pos = tilemap.WorldToCell(point);
                 TileItem tile = (TileItem)tilemap.GetTile(pos);
                 if(tile){
-                    // Life is kept on the tile asset, so every cell sharing that TileItem loses
-                    // life together.
+                    // Life is kept on the cell's own ItemAssets, which the map saves.
                     tile.itemAssets.life -= data.GetAtk();
                     if(!particle.isPlaying){
                         particle.Play();
@@ -457,8 +456,10 @@ public class PlayerController : MonoBehaviour
         // Stores the position as text; Init reads it back through Vector3Parse.
         this.data.space = Instance.transform.position.ToString();
         Debug.Log(this.transform.position);
+        // The worker writes a copy, so play on the main thread cannot change it mid-write.
+        var copy = JsonUtility.FromJson<PlayerData>(JsonUtility.ToJson(this.data));
         Loom.RunAsync((()=>{
-            JsonUtil.instance.Save(dataPath,this.data);
+            JsonUtil.instance.Save(dataPath,copy);
         }));
     }
     /// <summary>

@@ -10,6 +10,7 @@ public class Ryan : MonoBehaviour
     public bool isTrigger=false;
     int lastY;
     Coroutine look;
+    Coroutine atk;
     public int lastGroupIndex;//上一个图块的下标
     public int lastIndex;//上一个图块的下标
     // Start is called before the first frame update
@@ -33,7 +34,11 @@ public class Ryan : MonoBehaviour
         if (col.gameObject.tag == "Player")
         {
             isTrigger = true;
-            StartCoroutine(Atk());
+            if (atk != null)
+            {
+                StopCoroutine(atk);
+            }
+            atk = StartCoroutine(Atk());
         }
     }
     void OnTriggerExit2D(Collider2D col)
@@ -105,7 +110,7 @@ public class Ryan : MonoBehaviour
 
     /// <summary>
     /// Deals damage and an impulse once per second while the player stays inside. Each new entry
-    /// starts its own loop.
+    /// stops the previous loop and starts its own.
     /// </summary>
     IEnumerator Atk()
     {

@@ -87,7 +87,8 @@ public class TaskManeger : MonoBehaviour
         info2.text = "目标：" + task.taskInfo;
         award.text = "奖励：";
         if (task.coin > 0) award.text += task.coin + "能量值";
-        if (task.goldCoin > 0) award.text += task.goldCoin + "金币+";
+        if (task.coin > 0 && task.goldCoin > 0) award.text += "+";
+        if (task.goldCoin > 0) award.text += task.goldCoin + "金币";
         bool isOver = true;
         // Tasks before the active one are already done. The last task shows as done without a
         // submit button, since there is no next task to move to.

@@ -30,7 +30,7 @@ public class UIManager : MonoBehaviour {
     public GameObject planeTo;
     public static UIManager GetInstance() {
         if(Instance == null) {
-            Instance = new UIManager();
+            Instance = FindObjectOfType<UIManager>();
         }
         return Instance;
     }

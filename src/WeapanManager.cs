@@ -40,15 +40,15 @@ public class WeapanManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clamps the drop amount typed in to 1..count of the checked ore. Empty text counts as 0, so
-    /// clearing the field resets it to 1. Setting text fires onValueChanged again with the clamped
-    /// value.
+    /// Clamps the drop amount typed in to 1..count of the checked ore. Empty or non-numeric text
+    /// counts as 0, so clearing the field resets it to 1. Setting text fires onValueChanged again
+    /// with the clamped value.
     /// </summary>
     public void LostNumberCheck(string str) {
         if(str == "") {
             str = "0";
         }
-        int num = System.Convert.ToInt32(str);
+        int.TryParse(str, out int num);
         if(num < 1) {
             LostInputField.text = "1";
         }

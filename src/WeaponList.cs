@@ -21,6 +21,7 @@ public class WeaponList : MonoBehaviour {
     /// </summary>
     public void Init() {
         checkedWeapon = null;
+        items.Clear();
         for(int i = 0; i < transform.childCount; i++) {
             Destroy(transform.GetChild(i).gameObject);
         }

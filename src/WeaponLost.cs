@@ -31,7 +31,7 @@ public class WeaponLost : MonoBehaviour {
     /// the row, and Unity treats a destroyed object as null, so SetChecked shows an empty panel.
     /// </summary>
     public void OnLost() {
-        int num = System.Convert.ToInt32(WeapanManager.Instance.LostInputField.text);
+        int.TryParse(WeapanManager.Instance.LostInputField.text, out int num);
         var item = WeapanManager.Instance.WeaponList.checkedWeapon;
         var ore = item.ore;
         ore.num -= num;

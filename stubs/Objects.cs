@@ -44,6 +44,13 @@ namespace UnityEngine
             var go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keep = true;
         }
+        /// <summary>The first active object's component of that type, in hierarchy order, awake or not.</summary>
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (var go in Engine.Hierarchy())
+                if (Engine.Live(go) && go.GetComponent<T>() is T found && found) return found;
+            return null;
+        }
     }
 
     public sealed class GameObject : Object

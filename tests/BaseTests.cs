@@ -35,14 +35,20 @@ public class BaseTests
     }
 
     [Fact]
-    public void RefillFillsLifeAndFuel()
+    public void RefillFillsLifeAndFuelForEnergy()
     {
         var play = Play.NewGame();
-        play.Data.life = 50;
+        play.Data.life = 140;
         play.Data.oli = 10;
-        play.Do("click OpenRefill", "click AddLife", "click AddOli");
-        Assert.Equal(200, play.Data.life);
-        Assert.Equal(150, play.Data.oli);
+        play.Do("click OpenRefill", "click AddLife", "click AddOli", "wait 0.1");
+        Assert.Equal(240, play.Data.life);
+        Assert.Equal(10, play.Data.oli);
+        Assert.Equal(500 - 100 * 2, play.Data.coin);
+        Assert.Equal("能量不够", play.Show("TipText"));
+        play.Data.coin = 400;
+        play.Do("click AddOli");
+        Assert.Equal(200, play.Data.oli);
+        Assert.Equal(400 - 190 * 2, play.Data.coin);
     }
 
     [Fact]
@@ -76,10 +82,10 @@ public class BaseTests
         play.Do("click OpenItemBag", "wait 0.1");
         Assert.Null(play.Show("Use"));
         play.Do("click ItemRow#2", "click Use", "wait 0.1");
-        Assert.Equal(150, play.Data.oli);
+        Assert.Equal(200, play.Data.oli);
         Assert.Equal(10, play.Data.life);
         play.Do("click ItemRow", "click Use", "wait 0.1");
-        Assert.Equal(200, play.Data.life);
+        Assert.Equal(240, play.Data.life);
         Assert.Equal(1, Rows("Items"));
         Assert.Equal("燃料罐", play.Show("ItemTitle"));
         Assert.Equal("1", play.Show("ItemCount"));
@@ -284,5 +290,11 @@ public class BaseTests
         play.Put(30.5f, 0.35f);
         play.Do("wait 2.6");
         Assert.Equal(240 - 60, play.Data.life);
+        // Out and back in within the second: the new entry's loop is the only one left.
+        play.Put(32.5f, 0.35f);
+        play.Do("wait 0.1");
+        play.Put(30.5f, 0.35f);
+        play.Do("wait 1.5");
+        Assert.Equal(240 - 60 - 40, play.Data.life);
     }
 }

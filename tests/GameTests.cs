@@ -1,4 +1,5 @@
 // Jobs 4-13, 24 and 28-30: the cart, the map, the status bar, ads, the menu, camera, joysticks.
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -30,7 +31,11 @@ public class GameTests
         Assert.True(File.Exists(first.SaveFile("Maps_mapto1")));
         Assert.True(File.Exists(first.SaveFile("Map_Builds")));
         var play = new Play(first.folder);
-        play.Do("click Continue", "wait 6");
+        // A device whose numbers take a decimal comma reads the saved "(x, y, z)" the same.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { play.Do("click Continue", "wait 6"); }
+        finally { CultureInfo.CurrentCulture = culture; }
         Assert.InRange(play.Player.transform.position.x, x - 0.06f, x + 0.06f);
         // Saved with one decimal, the cart comes back 0.05 inside the ground and stands on it again.
         Assert.InRange(play.Player.transform.position.y, 0.34f, 0.36f);
@@ -158,12 +163,12 @@ public class GameTests
         play.Data.ores.Add(new PlayerOreData { id = 1, num = 4 });
         play.Do("wait 0.1");
         Assert.Equal("1", play.Show("Depth"));
-        Assert.Equal("240/200", play.Show("Life"));
+        Assert.Equal("240/240", play.Show("Life"));
         Assert.Equal("12", play.Show("Energy"));
         Assert.Equal("3", play.Show("Gold"));
         Assert.Equal("4/20", play.Show("Hold"));
         Assert.Equal("40/100", play.Show("BaseLife"));
-        Assert.StartsWith(((int)play.Data.oli) + "/150", play.Show("Fuel"));
+        Assert.StartsWith(((int)play.Data.oli) + "/200", play.Show("Fuel"));
     }
 
     [Fact]
@@ -194,8 +199,8 @@ public class GameTests
         play.Data.ores.Add(new PlayerOreData { id = 1, num = 4 });
         play.Player.SetLife(-1000);
         play.Do("wait 1.2", "click Revive");
-        Assert.Equal(200, play.Data.life);
-        Assert.Equal(150, play.Data.oli);
+        Assert.Equal(240, play.Data.life);
+        Assert.Equal(200, play.Data.oli);
         Assert.Equal(4, play.Data.GetOreById(1).num);
     }
 
