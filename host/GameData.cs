@@ -27,17 +27,17 @@ static class GameData
     }
 
     /// <summary>The five defaults of PlayerData (1 body, 6 fly, 9 foot, 13 head, 18 tail), and a head and a body that cost energy.</summary>
-    public static List<CarCompAssets> Parts(System.Func<CarCompAssets.Days, GameObject> prefab)
+    public static List<CarCompAssets> Parts(System.Func<CarCompAssets.CompType, GameObject> prefab)
     {
         var parts = new List<CarCompAssets>
         {
-            Part(14, "合金钻头", "head2", CarCompAssets.Days.Head, 100, prefab),
-            Part(13, "基础钻头", "head1", CarCompAssets.Days.Head, 0, prefab),
-            Part(2, "加固车身", "body2", CarCompAssets.Days.Body, 200, prefab),
-            Part(1, "基础车身", "body1", CarCompAssets.Days.Body, 0, prefab),
-            Part(6, "基础推进器", "fly1", CarCompAssets.Days.Fly, 0, prefab),
-            Part(9, "基础轮子", "foot1", CarCompAssets.Days.Foot, 0, prefab),
-            Part(18, "基础油箱", "tail1", CarCompAssets.Days.Tail, 0, prefab),
+            Part(14, "合金钻头", "head2", CarCompAssets.CompType.Head, 100, prefab),
+            Part(13, "基础钻头", "head1", CarCompAssets.CompType.Head, 0, prefab),
+            Part(2, "加固车身", "body2", CarCompAssets.CompType.Body, 200, prefab),
+            Part(1, "基础车身", "body1", CarCompAssets.CompType.Body, 0, prefab),
+            Part(6, "基础推进器", "fly1", CarCompAssets.CompType.Fly, 0, prefab),
+            Part(9, "基础轮子", "foot1", CarCompAssets.CompType.Foot, 0, prefab),
+            Part(18, "基础油箱", "tail1", CarCompAssets.CompType.Tail, 0, prefab),
         };
         parts[0].atk = 60; parts[0].decOli = 0.3;
         parts[1].atk = 20;
@@ -49,7 +49,7 @@ static class GameData
         return parts;
     }
 
-    static CarCompAssets Part(int id, string title, string carName, CarCompAssets.Days type, int coin, System.Func<CarCompAssets.Days, GameObject> prefab)
+    static CarCompAssets Part(int id, string title, string carName, CarCompAssets.CompType type, int coin, System.Func<CarCompAssets.CompType, GameObject> prefab)
     {
         var part = ScriptableObject.CreateInstance<CarCompAssets>();
         part.id = id;

@@ -141,14 +141,14 @@ public static class Scenes
     }
 
     /// <summary>A cart part's prefab: a sprite, and for head, tail and foot their animated component.</summary>
-    static GameObject PartPrefab(CarCompAssets.Days type)
+    static GameObject PartPrefab(CarCompAssets.CompType type)
     {
         var part = Go(type + "Part", prefabs, typeof(SpriteRenderer));
         part.GetComponent<SpriteRenderer>().sprite = Blank(type.ToString());
         var working = Clip("CarHead", 0.4f, true);
-        if (type == CarCompAssets.Days.Head) { part.AddComponent<CarCompHead>(); Animate(part, working); }
-        if (type == CarCompAssets.Days.Tail) { part.AddComponent<CarCompTail>(); Animate(part, working); }
-        if (type == CarCompAssets.Days.Foot) { part.AddComponent<CarCompFoot>(); Animate(part, Clip("Run", 0.4f, true)); }
+        if (type == CarCompAssets.CompType.Head) { part.AddComponent<CarCompHead>(); Animate(part, working); }
+        if (type == CarCompAssets.CompType.Tail) { part.AddComponent<CarCompTail>(); Animate(part, working); }
+        if (type == CarCompAssets.CompType.Foot) { part.AddComponent<CarCompFoot>(); Animate(part, Clip("Run", 0.4f, true)); }
         return part;
     }
 
@@ -441,10 +441,10 @@ public static class Scenes
         partRow.upBtn.gameObject.SetActive(false);
         var tabs = Ui("Tabs", parts.transform).transform;
         var all = new List<CompTab>();
-        foreach (var (name, label, my, type) in new[] { ("AllParts", "全部", false, CarCompAssets.Days.AllComp), ("OwnedParts", "已拥有", true, CarCompAssets.Days.AllComp), ("HeadParts", "钻头", false, CarCompAssets.Days.Head) })
+        foreach (var (name, label, my, type) in new[] { ("AllParts", "全部", false, CarCompAssets.CompType.AllComp), ("OwnedParts", "已拥有", true, CarCompAssets.CompType.AllComp), ("HeadParts", "钻头", false, CarCompAssets.CompType.Head) })
         {
             var tab = Ui(name + "Tab", tabs, typeof(CompTab)).GetComponent<CompTab>();
-            tab.all = type == CarCompAssets.Days.AllComp;
+            tab.all = type == CarCompAssets.CompType.AllComp;
             tab.my = my;
             tab.type = type;
             tab.item = partRow;

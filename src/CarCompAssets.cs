@@ -8,7 +8,7 @@ public class CarCompAssets : ScriptableObject
     /// <summary>
     /// Part slot; AllComp sits after the real slots and can act as their count.
     /// </summary>
-    public enum Days : byte{
+    public enum CompType : byte{
         Fly,
         Tail,
         Body,
@@ -29,7 +29,7 @@ public class CarCompAssets : ScriptableObject
     public double oliMax;
     public int itemMax;
     public double lifeMax;
-    public Days type;
+    public CompType type;
     public int coin = 0;
     public int level = 1;
 }

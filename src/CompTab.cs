@@ -8,7 +8,7 @@ public class CompTab : MonoBehaviour
 {
     public bool all;
     public bool my;
-    public CarCompAssets.Days type;
+    public CarCompAssets.CompType type;
 
     public TabCompItem item;
 

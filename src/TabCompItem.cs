@@ -161,24 +161,24 @@ public class TabCompItem : MonoBehaviour
     }
     public void Use()
     {
-        if (carCompAssets.type == CarCompAssets.Days.Body)
+        if (carCompAssets.type == CarCompAssets.CompType.Body)
         {
             PlayerController.Instance.data.bodyCompId = carCompAssets.id;
         }
-        if (carCompAssets.type == CarCompAssets.Days.Fly)
+        if (carCompAssets.type == CarCompAssets.CompType.Fly)
         {
             PlayerController.Instance.data.flyCompId = carCompAssets.id;
 
         }
-        if (carCompAssets.type == CarCompAssets.Days.Foot)
+        if (carCompAssets.type == CarCompAssets.CompType.Foot)
         {
             PlayerController.Instance.data.footCompId = carCompAssets.id;
         }
-        if (carCompAssets.type == CarCompAssets.Days.Head)
+        if (carCompAssets.type == CarCompAssets.CompType.Head)
         {
             PlayerController.Instance.data.headCompId = carCompAssets.id;
         }
-        if (carCompAssets.type == CarCompAssets.Days.Tail)
+        if (carCompAssets.type == CarCompAssets.CompType.Tail)
         {
             PlayerController.Instance.data.tailCompId = carCompAssets.id;
         }
