@@ -45,10 +45,10 @@ public class MasterItem : MonoBehaviour
         if(fireTime < fireSpeed){
             return;
         }
-        BulletItem var = Instantiate(bullet);
-        var.atk = atk;
+        BulletItem _bullet = Instantiate(bullet);
+        _bullet.atk = atk;
         // Parenting with worldPositionStays false places the bullet at this monster's origin.
-        var.transform.SetParent(transform,false);
+        _bullet.transform.SetParent(transform,false);
         fireTime = 0;
     }
     public void BeAtk(){

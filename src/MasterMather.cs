@@ -58,11 +58,11 @@ public class MasterMather : MonoBehaviour
             // list; an empty list throws on the next line.
             masterIndex = Random.Range(0,allMaster.Count);
         }
-        BaseMaster var = Instantiate(allMaster[masterIndex],transform.position,Quaternion.identity);
-        var.follow = follow;
-        var.transform.SetParent(transform);
+        BaseMaster master = Instantiate(allMaster[masterIndex],transform.position,Quaternion.identity);
+        master.follow = follow;
+        master.transform.SetParent(transform);
         //修改一下攻击范围
-        var.atkRadius -=  Random.Range(0,(var.atkRadius / 5));
+        master.atkRadius -=  Random.Range(0,(master.atkRadius / 5));
         masterIndex ++;
         if(masterIndex >= allMaster.Count){
             masterIndex = 0;
