@@ -16,7 +16,7 @@ public class BaseMaster : MonoBehaviour
     public float atkRadius = 0.5f;
     public float runSpeed;
     public float fireSpeed;
-    float ray = 1;
+    float direction = 1;
 
     public Rigidbody2D rBody;
     public Animator animator;
@@ -85,11 +85,10 @@ public class BaseMaster : MonoBehaviour
         {
             if (IsMove)
             {               
-              // ray is the walking direction, -1 or 1, toward the base's x, and it also mirrors
-              // the sprite.
-              ray = transform.position.x - HartBuild.Instance.GetHartPoint().x > 0 ? -1 :1;
-             rBody.velocity = new Vector2(ray,0)*runSpeed;
-             transform.localScale = new Vector3(ray, 1, 1);
+              // The walking direction, -1 or 1, toward the base's x; it also mirrors the sprite.
+              direction = transform.position.x - HartBuild.Instance.GetHartPoint().x > 0 ? -1 :1;
+             rBody.velocity = new Vector2(direction,0)*runSpeed;
+             transform.localScale = new Vector3(direction, 1, 1);
             }
             else
             {              
@@ -106,8 +105,8 @@ public class BaseMaster : MonoBehaviour
     {
         if (isFollow)
         {
-            rBody.velocity = new Vector2(ray, 0) * runSpeed;
-            transform.localScale = new Vector3(ray, 1, 1) ;
+            rBody.velocity = new Vector2(direction, 0) * runSpeed;
+            transform.localScale = new Vector3(direction, 1, 1) ;
         }
         else
         {
@@ -122,7 +121,7 @@ public class BaseMaster : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             // The direction toward follow is checked only every half second, so the enemy can
             // briefly walk past its target.
-            ray = this.transform.position.x - follow.transform.position.x > 0 ? -1 : 1;
+            direction = this.transform.position.x - follow.transform.position.x > 0 ? -1 : 1;
         }
     }
 
@@ -177,13 +176,13 @@ public class BaseMaster : MonoBehaviour
 
     GameObject getMuBiao()
     {
-        float value1 = Vector2.Distance(transform.position, PlayerController.Instance.transform.position);
-        float value2 = Vector2.Distance(transform.position, HartBuild.Instance.GetHartPoint());
+        float playerDistance = Vector2.Distance(transform.position, PlayerController.Instance.transform.position);
+        float hartDistance = Vector2.Distance(transform.position, HartBuild.Instance.GetHartPoint());
         // Whichever of player or base is closer becomes the target, but only when one of them is
         // within atkRadius.
-        if (value1 <= atkRadius || value2 <= atkRadius) 
+        if (playerDistance <= atkRadius || hartDistance <= atkRadius) 
         {
-            if (value1 < value2)
+            if (playerDistance < hartDistance)
             {
                 return PlayerController.Instance.gameObject;
             }

@@ -37,12 +37,12 @@ public class BoxMaster : BaseMaster
     {
         for (int i = 0; i < awardOre.Count; i++)
         {
-            var _m = OreData.Instance.GetSpriteById(awardOre[i]);
+            var ore = OreData.Instance.GetSpriteById(awardOre[i]);
             // Each dropped ore gets a non-rotating rigidbody, so it falls and rests at the box's
             // position.
-            var _r = _m.AddComponent<Rigidbody2D>();
-            _r.freezeRotation = true;
-         _m.transform.position =   transform.position;
+            var body = ore.AddComponent<Rigidbody2D>();
+            body.freezeRotation = true;
+         ore.transform.position =   transform.position;
 
         }
   
