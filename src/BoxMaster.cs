@@ -37,7 +37,7 @@ public class BoxMaster : BaseMaster
     {
         for (int i = 0; i < awardOre.Count; i++)
         {
-            var ore = OreData.Instance.GetSpriteById(awardOre[i]);
+            var ore = OreData.Instance.GetOreById(awardOre[i]);
             // Each dropped ore gets a non-rotating rigidbody, so it falls and rests at the box's
             // position.
             var body = ore.AddComponent<Rigidbody2D>();

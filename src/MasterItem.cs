@@ -79,7 +79,7 @@ public class MasterItem : MonoBehaviour
         Vector3Int pos = MapManger.Instance.tilemap.WorldToCell(transform.position);
         for (int i = 0; i < awardOre.Count; i++)
         {
-            GameObject obj = OreData.Instance.GetSpriteById(awardOre[i]);
+            GameObject obj = OreData.Instance.GetOreById(awardOre[i]);
             // i / awardOre.Count is always 0 here, so drops are laid out one cell apart to the
             // right.
             obj.transform.position = pos + new Vector3Int(i - (i / awardOre.Count), 0,0);

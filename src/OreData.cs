@@ -26,10 +26,10 @@ public class OreData : MonoBehaviour
     {
         
     }
-    public GameObject GetSpriteById(int Id){
-        int groupIndex = Id - 1;
+    public GameObject GetOreById(int Id){
+        int index = Id - 1;
         // Ids of 0 or below give null, but an id above ores.Count throws.
-        GoodsItemAssets item = groupIndex >= 0 ? ores[groupIndex] : null;
+        GoodsItemAssets item = index >= 0 ? ores[index] : null;
         // Uses Unity's object null check, so a destroyed asset counts as missing.
         if(item == false){
             return null;

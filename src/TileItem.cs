@@ -20,7 +20,7 @@ public class TileItem : Tile
         {
             return;
         }
-        ore = OreData.Instance.GetSpriteById(oreId);
+        ore = OreData.Instance.GetOreById(oreId);
         if (ore==null)
         {
             if(itemAssets.life==-1)

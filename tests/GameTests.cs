@@ -128,13 +128,13 @@ public class GameTests
     public void DrivingIntoOrePicksItUpUntilTheHoldIsFull()
     {
         var play = Play.NewGame();
-        var ore = OreData.Instance.GetSpriteById(1);
+        var ore = OreData.Instance.GetOreById(1);
         ore.transform.position = new Vector3(22, 0.5f);
         play.Do("stick 1 0", "wait 0.5", "stick 0 0");
         Assert.Equal(1, play.Data.GetOreById(1).num);
         Assert.Equal("+1", play.Show("Amount"));
         play.Data.GetOreById(1).num = 20;
-        ore = OreData.Instance.GetSpriteById(2);
+        ore = OreData.Instance.GetOreById(2);
         ore.transform.position = new Vector3(play.Player.transform.position.x, 0.5f);
         play.Do("wait 0.1");
         Assert.Equal("背包已满！", play.Show("TipText"));
