@@ -20,9 +20,9 @@ public class CarCompTail : MonoBehaviour
     void Update()
     {
         // Works like CarCompHead but is keyed on horizontal velocity, not IsWork.
-        var aWork = PlayerController.Instance.rBody.velocity.x;
+        var velocityX = PlayerController.Instance.rBody.velocity.x;
 
-        if (aWork != 0 && !Working)
+        if (velocityX != 0 && !Working)
         {
             Working = true;
             animator.enabled = true;
@@ -30,7 +30,7 @@ public class CarCompTail : MonoBehaviour
             animator.Play("CarHead", 0, 0);
             animator.Update(0);
         }
-        else if (aWork == 0 && Working)
+        else if (velocityX == 0 && Working)
         {
             Working = false;
             // Rewinds to the first frame before disabling, so the animator leaves the sprite in

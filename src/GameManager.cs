@@ -75,9 +75,9 @@ public class GameManager : MonoBehaviour
         {
 
             // Counts down to the end of ShowAd's four-minute readyTime.
-            var news = lastLookTime.AddMilliseconds(readyTime) - DateTime.Now;
+            var remaining = lastLookTime.AddMilliseconds(readyTime) - DateTime.Now;
 
-            if (news.TotalMilliseconds <= 0)
+            if (remaining.TotalMilliseconds <= 0)
             {
 
                 adBtn.text = "准备好了";
@@ -85,7 +85,7 @@ public class GameManager : MonoBehaviour
             else
             {
                 // Minutes and seconds are not zero-padded, so 2 min 5 s shows "2:5".
-                adBtn.text = news.Minutes + ":" + news.Seconds;
+                adBtn.text = remaining.Minutes + ":" + remaining.Seconds;
             }
 
         }

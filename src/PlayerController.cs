@@ -263,10 +263,10 @@ public class PlayerController : MonoBehaviour
         if(data.life <= 0 && data.life + num <= 0){
             return;
         }
-        GetOre getOrePrb = GameObject.Instantiate(this.getOrePrb,transform.position,Quaternion.identity);
+        GetOre getOre = GameObject.Instantiate(this.getOrePrb,transform.position,Quaternion.identity);
         // Shows the life change as floating text; the cast to int truncates fractions.
-        getOrePrb.Init(hartSprite,(int)num);
-        getOrePrb.spriteRenderer.rectTransform.localScale = new Vector3(0.5f,0.5f,1);
+        getOre.Init(hartSprite,(int)num);
+        getOre.spriteRenderer.rectTransform.localScale = new Vector3(0.5f,0.5f,1);
         data.life += num;
         if(data.life <= 0){
             data.life = 0;

@@ -88,8 +88,8 @@ public class Ryan : MonoBehaviour
         // example, with groupCol 10 and groupRow 20 at (3, -12), the group is 2 and the index is
         // 2*20+3 = 43.
         int groupIndex = (int)Mathf.Ceil(-vector3.y / MapManger.Instance.groupCol);
-        int depthIndex = (int)vector3.x;
-        int index = (int)(-vector3.y % MapManger.Instance.groupCol) * MapManger.Instance.groupRow + depthIndex;
+        int columnIndex = (int)vector3.x;
+        int index = (int)(-vector3.y % MapManger.Instance.groupCol) * MapManger.Instance.groupRow + columnIndex;
         // Group 0 is never cleared here, because lastGroupIndex 0 also means nothing has been
         // marked yet.
         if (lastGroupIndex > 0)

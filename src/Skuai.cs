@@ -78,8 +78,8 @@ public class Skuai : MonoBehaviour
     {
         Vector3 vector3 = transform.position;
         int groupIndex = (int)Mathf.Ceil(-vector3.y / MapManger.Instance.groupCol);
-        int depthIndex = (int)vector3.x;
-        int index = (int)(-vector3.y % MapManger.Instance.groupCol) * MapManger.Instance.groupRow + depthIndex;
+        int columnIndex = (int)vector3.x;
+        int index = (int)(-vector3.y % MapManger.Instance.groupCol) * MapManger.Instance.groupRow + columnIndex;
         // Group 0 is skipped, the same way as in Ryan.
         if (lastGroupIndex > 0)
         {

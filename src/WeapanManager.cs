@@ -75,7 +75,7 @@ public class WeapanManager : MonoBehaviour {
         var grids = data.grids;
         
         List<string> strings = new List<string>();
-        PanelGrid gip = WeaponPanel.itemGrid;
+        PanelGrid prefab = WeaponPanel.itemGrid;
 
         strings.Add("飞行:" + playData.GetFlyForce());
         strings.Add("移动:" + playData.GetRunSpeed());
@@ -87,9 +87,9 @@ public class WeapanManager : MonoBehaviour {
         strings.Add("耐久:" + playData.GetLifeMax());
 
         for(int i = 0; i < strings.Count; i++) {
-            var g = Instantiate(gip);
-            g.infoText.text = strings[i];
-            grids.Add(g);
+            var panelGrid = Instantiate(prefab);
+            panelGrid.infoText.text = strings[i];
+            grids.Add(panelGrid);
         }
 
         WeaponPanel.SetPanelShow(data);
