@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 public class AdsListener : IUnityAdsListener {
 
     public string myPlacementId = "rewardedVideo";
-    public bool isReday = false;
+    public bool isReady = false;
 
     /// <summary>
     /// Only a finished view of the rewarded placement pays out; skipped or failed views give
@@ -31,9 +31,9 @@ public class AdsListener : IUnityAdsListener {
     public void OnUnityAdsReady(string placementId) {
         // If the ready Placement is rewarded, activate the button: 
         if(placementId == myPlacementId) {
-            isReday = true;
+            isReady = true;
         } else {
-            isReday = false;
+            isReady = false;
         }
     }
 

@@ -87,7 +87,7 @@ public class BulletItem : MonoBehaviour
     }
 
     //画闪电
-    void InitLine(LineRenderer line, Vector3 star, Vector3 end, float msLength)
+    void InitLine(LineRenderer line, Vector3 start, Vector3 end, float msLength)
     {
         if (msLength <= 0f)
         {
@@ -98,11 +98,11 @@ public class BulletItem : MonoBehaviour
 
         //转折点
         //加入第一个点
-        point.Add(star);
+        point.Add(start);
 
         msLength = Random.Range(msLength * 0.5f, msLength * 2.5f);
         //生成中间点
-        Vector3 calPoint = star;
+        Vector3 calPoint = start;
         //第一个起点到终点
         //如果距离足够大 加入转折点
         while (Vector3.Distance(calPoint, end) >= msLength)
@@ -113,7 +113,7 @@ public class BulletItem : MonoBehaviour
             //计算出实际端点
             calPoint = calPoint + temp;
             //加上一个随即偏移量
-            calPoint += RandomOffect(msLength * 2f / 3f);
+            calPoint += RandomOffset(msLength * 2f / 3f);
             //形成一个折点
             point.Add(calPoint);
         }
@@ -126,7 +126,7 @@ public class BulletItem : MonoBehaviour
     }
 
     //偏移量计算
-    Vector3 RandomOffect(float maxOffset)
+    Vector3 RandomOffset(float maxOffset)
     {
         return new Vector3(Random.Range(-maxOffset, maxOffset), Random.Range(-maxOffset, maxOffset), Random.Range(-maxOffset, maxOffset));
     }

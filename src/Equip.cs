@@ -37,15 +37,15 @@ public class Equip : MonoBehaviour
     /// 创建射线
     /// </summary>
     /// <param name="offset">偏移</param>
-    /// <param name="rayDiraction">朝向</param>
+    /// <param name="rayDirection">朝向</param>
     /// <param name="length">长度</param>
     /// <param name="layer">层次</param>
-    RaycastHit2D Raycast(Vector2 offset, Vector2 rayDiraction, float length, LayerMask layer)
+    RaycastHit2D Raycast(Vector2 offset, Vector2 rayDirection, float length, LayerMask layer)
     {
         Vector2 pos = transform.position;
-        RaycastHit2D hit = Physics2D.Raycast(pos + offset, rayDiraction, length, layer);
+        RaycastHit2D hit = Physics2D.Raycast(pos + offset, rayDirection, length, layer);
         // Draws the ray in the Scene view for debugging.
-        Debug.DrawRay(pos + offset, rayDiraction * length);
+        Debug.DrawRay(pos + offset, rayDirection * length);
         return hit;
     }
 

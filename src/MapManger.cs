@@ -192,7 +192,7 @@ public class MapManger : MonoBehaviour
 
 
 
-    public int GetBuildIindex(int buildId)
+    public int GetBuildIndex(int buildId)
     {
         MasterBuildData _buildData = GetBuildData(buildId);
         if (_buildData!=null)

@@ -166,7 +166,7 @@ public class PlayerController : MonoBehaviour
         if(rBody.velocity.magnitude != 0){
             lastVelocity = rBody.velocity;
         }
-        IsGroud();
+        IsGround();
     }
     /// <summary>
     /// Keeps the player inside x 0.5–39.5 and below y 19.5, matching a 40-column world.
@@ -279,7 +279,7 @@ public class PlayerController : MonoBehaviour
         if(data.life <= 0){
             return;
         }
-        if(!IsGroud()){
+        if(!IsGround()){
             return;
         }
         IsWork = true;
@@ -295,9 +295,9 @@ public class PlayerController : MonoBehaviour
             AudioManager.Instance.StopAtkOreAudio();
             return;
         }
-        Vector2 diraction = workDir.normalized;
+        Vector2 direction = workDir.normalized;
         // Digs one unit from the player's centre in workDir, hitting only the Ground layer.
-        RaycastHit2D hit = Raycast(new Vector2(0,0),diraction,1,LayerMask.GetMask("Ground"));
+        RaycastHit2D hit = Raycast(new Vector2(0,0),direction,1,LayerMask.GetMask("Ground"));
         if(hit){
             if(hit.collider.tag == "Ground"){
                 Vector3 point = Vector3.zero;
@@ -329,25 +329,25 @@ public class PlayerController : MonoBehaviour
             }
         }
     }
-    bool isGroud = false;
+    bool isGround = false;
     /// <summary>
     /// Two short downward rays from the vehicle's lower corners; the change to grounded is the
     /// landing that runs fall damage.
     /// </summary>
-    bool IsGroud(){
+    bool IsGround(){
         RaycastHit2D left = Raycast(new Vector2(-0.2f,-0.36f),new Vector2(0,-1).normalized,0.2f,LayerMask.GetMask("Ground"));
         RaycastHit2D right = Raycast(new Vector2(0.2f,-0.36f),new Vector2(0,-1).normalized,0.2f,LayerMask.GetMask("Ground"));
-        if(!isGroud){
+        if(!isGround){
             if(left || right){
-                this.isGroud = true;
+                this.isGround = true;
                 Diaoluo();
             }
         }else{
             if(!left && !right){
-                this.isGroud = false;
+                this.isGround = false;
             }
         }
-        return this.isGroud;
+        return this.isGround;
     }
     private void Diaoluo(){
         // Damage only starts above 15 units/s falling: hitting at -20 costs 50 life.
@@ -357,11 +357,11 @@ public class PlayerController : MonoBehaviour
             PlayBoom();
         }
     }
-    RaycastHit2D Raycast(Vector2 offset ,Vector2 rayDiraction ,float length,LayerMask layer){
+    RaycastHit2D Raycast(Vector2 offset ,Vector2 rayDirection ,float length,LayerMask layer){
         Vector2 pos = rBody.transform.position;
-        RaycastHit2D hit = Physics2D.Raycast(pos + offset, rayDiraction, length, layer.value);
+        RaycastHit2D hit = Physics2D.Raycast(pos + offset, rayDirection, length, layer.value);
         var color = hit ? Color.red : Color.white;
-        Debug.DrawRay(pos + offset, rayDiraction * length, color);
+        Debug.DrawRay(pos + offset, rayDirection * length, color);
         return hit;
     }
     /// <summary>

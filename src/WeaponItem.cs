@@ -45,7 +45,7 @@ public class WeaponItem : MonoBehaviour {
         Init();
     }
 
-    public void Dalete() {
+    public void Delete() {
         Destroy(gameObject);
     }
 
