@@ -108,7 +108,7 @@ public class HartBuild : MonoBehaviour
 
         }
 
-        GetOre ore = GetOre.Instantiate(addLifePrb, transform.position, Quaternion.identity);
+        GetOre ore = Instantiate(addLifePrb, transform.position, Quaternion.identity);
         ore.spriteRenderer.rectTransform.localScale = new Vector3(0.5f, 0.5f, 1);
         ore.Init(addLifeIcon, (int)addLifeNum);
     }

@@ -125,7 +125,7 @@ public class MapManger : MonoBehaviour
         if (tile != null)
         {
             // The half-cell offset places objects at the centre of the cell instead of its corner.
-            Vector3 pos = tilemap.CellToLocalInterpolated((Vector3)vector3Int + new Vector3(.5f, .5f, 0f));
+            Vector3 pos = tilemap.CellToLocalInterpolated(vector3Int + new Vector3(.5f, .5f, 0f));
 
             if (tile.ore != null)
             {
@@ -356,7 +356,7 @@ public class MapManger : MonoBehaviour
 
             // Group under an object: with groupCol 10, y -25 gives ceil(2.5)+1 = 4. The two groups
             // above it are kept loaded as well.
-            int deepIndex = Mathf.CeilToInt((-MapLook[i].transform.position.y) / (float)groupCol) + 1;
+            int deepIndex = Mathf.CeilToInt((-MapLook[i].transform.position.y) / groupCol) + 1;
 
             if (deepIndex <= 0)
             {
