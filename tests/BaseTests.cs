@@ -1,4 +1,4 @@
-// Jobs 14-23 and 25-27: the base's panels, bombs, portals, the home base, enemy bases, falling blocks.
+// The base's panels, bombs, portals, the home base, enemy bases, falling blocks.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 4-13, 24 and 28-30: the cart, the map, the status bar, ads, the menu, camera, joysticks.
+// The cart, the map, the status bar, ads, the menu, camera, joysticks.
 using System.Globalization;
 using System.IO;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 1-3: the title and the loading screen.
+// The title and the loading screen.
 using System.IO;
 using UnityEngine;
 using Xunit;
