@@ -161,14 +161,14 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Vector3转换
     /// </summary>
-    /// <param name="name">字符</param>
+    /// <param name="text">字符</param>
     /// <returns></returns>
-    public Vector3 Vector3Parse(string name)
+    public Vector3 Vector3Parse(string text)
     {
         // Expects the "(x, y, z)" form from Vector3.ToString, whose numbers use the invariant
         // culture's dot.
-        name = name.Replace("(", "").Replace(")", "");
-        var strArr = name.Split(',');
+        text = text.Replace("(", "").Replace(")", "");
+        var strArr = text.Split(',');
         return new Vector3(float.Parse(strArr[0], CultureInfo.InvariantCulture), float.Parse(strArr[1], CultureInfo.InvariantCulture), float.Parse(strArr[2], CultureInfo.InvariantCulture));
     }
     /// <summary>

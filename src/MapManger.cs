@@ -90,10 +90,10 @@ public class MapManger : MonoBehaviour
     {
 
         int row = groupRow;//列
-        int clo = groupCol;//行
-        int topx = clo * (groupIndex - 1);
-        clo = clo + topx;
-        for (int j = topx; j < clo; j++)
+        int col = groupCol;//行
+        int topx = col * (groupIndex - 1);
+        col = col + topx;
+        for (int j = topx; j < col; j++)
         {
             for (int i = 0; i < row; i++)
             {
