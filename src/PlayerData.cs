@@ -84,10 +84,10 @@ public class PlayerData
         {
             for (int i = 0; i < PlayerCarComp.Count; i++)
             {
-                CarCompAssets carComp = PlayerCarComp[i];
+                CarCompAssets compAssets = PlayerCarComp[i];
                 PlayerCarCompData playerCarCompData = new PlayerCarCompData();
-                playerCarCompData.id = carComp.id;
-                playerCarCompData.carName = carComp.carName;
+                playerCarCompData.id = compAssets.id;
+                playerCarCompData.carName = compAssets.carName;
                 this.carComp.Add(playerCarCompData);
             }
         }

@@ -108,8 +108,8 @@ public class TabCompItem : MonoBehaviour
         {
             level = playerCar.level;
             useBtn.gameObject.SetActive(true);
-            var has = PlayerController.Instance.data.PlayerCarComp.Find(comp => comp == carCompAssets);
-            if (has)
+            var equipped = PlayerController.Instance.data.PlayerCarComp.Find(comp => comp == carCompAssets);
+            if (equipped)
             {
                 useBtn.interactable = false;
 
@@ -142,7 +142,7 @@ public class TabCompItem : MonoBehaviour
         if (PlayerController.Instance.data.coin >= carCompAssets.coin)
         {
             PlayerController.Instance.data.coin -= carCompAssets.coin;
-            var info = new PlayerCarCompData()
+            var carData = new PlayerCarCompData()
             {
                 carName = carCompAssets.carName,
                 id = carCompAssets.id
@@ -150,7 +150,7 @@ public class TabCompItem : MonoBehaviour
 
             // A newly unlocked part is added without an explicit level, and this row's level field
             // is only refreshed when SetButton reads the saved one.
-            PlayerController.Instance.data.carComp.Add(info);
+            PlayerController.Instance.data.carComp.Add(carData);
             UpdateAll();
             return;
         }
@@ -226,13 +226,13 @@ public class TabCompItem : MonoBehaviour
 
         // Energy is deducted before the part lookup, so a missing part keeps the charge.
         PlayerController.Instance.data.coin -= coin;
-        var info = PlayerController.Instance.data.carComp.Find(car => car.carName == carCompAssets.carName);
-        if (info == null)
+        var carData = PlayerController.Instance.data.carComp.Find(car => car.carName == carCompAssets.carName);
+        if (carData == null)
         {
             UIManager.Instance.Tips(new TipsInfo() { text = "组件不存在" });
             return;
         }
-        info.level = upLevel;
+        carData.level = upLevel;
 
         UIManager.Instance.Tips(new TipsInfo() { text = "升级成功" });
         UpdateAll();
